@@ -1,0 +1,185 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TMPro;
+using UnityEngine.SceneManagement;
+/// <summary>
+/// Carousel card for one level area: shows its art, whether it is unlocked, and progress toward
+/// unlocking the next area. Area ids are 1-based, while SceneFinishCountList is 0-based, so area n
+/// reads index n - 1.
+/// </summary>
+public class GameSceneBar : MonoBehaviour
+{
+    public GameObject bgMask;
+    public TextMeshProUGUI descText;
+    public TextMeshProUGUI progressText;
+    public Image titleImage;
+    public Image platformImage;
+    public Image fontImage;
+    public Transform progress;
+    /// <summary>
+    /// Overwritten on every SetData with the length of SceneFinishCountList, so this starting value
+    /// only lasts until the first SetData call.
+    /// </summary>
+    private int sceneCount = 4;
+
+    private int showSceneId;
+    /// <summary>
+    /// Runs before OnEnable, so unlock events fire and GameScene may move to a newly unlocked area
+    /// before the card first draws.
+    /// </summary>
+    private void Awake()
+    {
+       ChecKUnlockNewScene();
+    }
+    
+    private void OnEnable()
+    {
+        SetData(SingletonBase<PlayerData>.Instance.GameScene);
+    }
+    
+    /// <summary>
+    /// showId must be between 1 and SceneFinishCountList.Count, or the list index below goes out of
+    /// range.
+    /// </summary>
+    public void SetData(int showId)
+    {
+        sceneCount = SingletonBase<PlayerData>.Instance.SceneFinishCountList.Count;
+        showSceneId = showId;
+        titleImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas,SingletonBase<SceneData>.Instance.GetTitleImage(showSceneId)+"-2");
+        fontImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, SingletonBase<SceneData>.Instance.GetFontImage(showSceneId));
+        fontImage.SetNativeSize();
+        float unLockTotal = 1;
+        float unLockCount = 1;
+        var unlock = SingletonBase<SceneData>.Instance.GetUnlockCount(showSceneId);
+        // The area is unlocked when its own finish count reaches its unlock count; the mask hides
+        // it while locked.
+        var lockCount = SingletonBase<PlayerData>.Instance.SceneFinishCountList[showSceneId - 1];
+        bgMask.SetActive(unlock>lockCount);
+        fontImage.gameObject.SetActive(unlock <= lockCount);
+        // Viewing an unlocked area also makes it the current GameScene, so browsing changes which
+        // area a race uses.
+        if(lockCount>=unlock)
+        {
+            SingletonBase<PlayerData>.Instance.GameScene = showSceneId;
+        }
+        // The bar tracks the next area. Its unlock count comes from GetUnlockCount(showSceneId +
+        // 1), but its finish count comes from index showSceneId, the next area's own slot.
+        // Example: 30 of 120 gives width 155 * 0.25 = 38.75 and "25%".
+        if(showSceneId < sceneCount)
+        {
+            unLockTotal = SingletonBase<SceneData>.Instance.GetUnlockCount(showSceneId+1);
+            unLockCount =SingletonBase<PlayerData>.Instance.SceneFinishCountList[showSceneId];
+            float width = 155;
+            // Counts past the target are capped at a full bar and "100%", so the width never goes
+            // past 155.
+            if (unLockCount < unLockTotal)
+            {
+                width = 155 * (unLockCount / unLockTotal);
+                progressText.text = (int)(unLockCount / unLockTotal * 100) +"%";
+            }
+            else
+            {
+                    progressText.text = "100%";
+            }
+            descText.text =string.Format(SingletonBase<LanguageData>.Instance.GetText("FinishCount"), SingletonBase<SceneData>.Instance.GetUnlockCount(showSceneId+1));
+            descText.fontSize = BuildSetting.Instance.languageType == LanguageType.English?12:18;
+            progress.GetComponent<RectTransform>().sizeDelta =new Vector2(width,8);
+        }
+        else
+        {
+            progressText.text = "100%";
+            progress.GetComponent<RectTransform>().sizeDelta = new Vector2(155, 8);
+            descText.text =SingletonBase<LanguageData>.Instance.GetText("ComingSoon");
+        }
+        platformImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas,
+            SingletonBase<SceneData>.Instance.GetPlatformImage(showSceneId));
+        platformImage.SetNativeSize();
+    }
+
+    /// <summary>
+    /// Compares each area's unlocked state with sceneUnlockList. On the first pass the list is only
+    /// filled, with no events. Later, an area whose state flipped becomes GameScene and sends its
+    /// unlock event.
+    /// </summary>
+    private void ChecKUnlockNewScene()
+    {
+        for (int i = 0; i < SingletonBase<PlayerData>.Instance.SceneFinishCountList.Count; i++)
+        {
+            int unLockTotal = SingletonBase<SceneData>.Instance.GetUnlockCount(i+1);
+            int unLockCount =SingletonBase<PlayerData>.Instance.SceneFinishCountList[i];
+            // The list only grows while shorter than SceneFinishCountList, so each slot i is added
+            // once, in order, and is then read at the same index.
+            if (SingletonBase<PlayerData>.Instance.sceneUnlockList.Count <
+                SingletonBase<PlayerData>.Instance.SceneFinishCountList.Count)
+            {
+                SingletonBase<PlayerData>.Instance.sceneUnlockList.Add(unLockTotal<=unLockCount);
+            }
+            else
+            {
+                // This check reads the stored flag but never writes it back, so the same area is
+                // reported again on every later Awake.
+                if (SingletonBase<PlayerData>.Instance.sceneUnlockList[i] != unLockTotal <= unLockCount)
+                {
+                    SingletonBase<PlayerData>.Instance.GameScene = i + 1;
+                    // Stays Unlock_Forest for any SceneType not listed below.
+                    var collect = CollectEventType.Unlock_Forest;
+                    switch ((SceneType)SingletonBase<PlayerData>.Instance.GameScene)
+                    {
+                        case SceneType.Forest:
+                            collect = CollectEventType.Unlock_Forest;
+                            break;
+                        case SceneType.Cave:
+                            collect = CollectEventType.Unlock_Cave;
+                            break;
+                        case SceneType.Beach:
+                            collect = CollectEventType.Unlock_Beach;
+                            break;
+                        case SceneType.Moon:
+                            collect = CollectEventType.Unlock_Moon;
+                            break;
+                        case SceneType.Bridge:
+                            collect = CollectEventType.Unlock_Bridge;
+                            break;
+                        case SceneType.Egypt:
+                            collect = CollectEventType.Unlock_Egypt;
+                            break;
+                        case SceneType.West:
+                            collect = CollectEventType.Unlock_West;
+                            break;
+                    }
+                    CollectInfoEvent.SendEvent(collect);
+                }
+            }
+           
+        }
+    }
+
+    public void RightBtnOnclick()
+    {
+        AudioManager.Instance.PlaySound(SoundName.umenucl01);
+        showSceneId ++;
+        // Wraps round: after the last area comes area 1, and before area 1 comes the last area.
+        if (showSceneId > sceneCount)
+        {
+            showSceneId = 1;
+        }
+        SetData(showSceneId);
+    }
+    public void LeftBtnOnclick()
+    {
+        AudioManager.Instance.PlaySound(SoundName.umenucl01);
+        showSceneId --;
+        if (showSceneId < 1)
+        {
+            showSceneId = sceneCount;
+        }
+        SetData(showSceneId);
+    }
+
+    public void SceneSelectBtnOnclick()
+    {
+        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.SelectScenePanel);
+        AudioManager.Instance.PlaySound(SoundName.umenucl01);
+        SelectScenePanel.Instance.ChangeSceneUI(showSceneId);
+    }
+}
