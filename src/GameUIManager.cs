@@ -39,6 +39,8 @@ public class GameUIManager : MonoSingletonBase<GameUIManager>
         // dropped, but handlers added in the panels' Init survive.
         EventManager.Clear();
         PlayerData.Instance.ClearEvent();
+        Telretor.Application.Events.Clear();
+        Telretor.Managers.TweensManager.Initialize();
 
 
 
@@ -56,7 +58,8 @@ public class GameUIManager : MonoSingletonBase<GameUIManager>
 
     void OnApplicationPause(bool pause)
     {
-   
+        if (pause) Telretor.Application.Events.OnApplicationPaused(true);
+        else Telretor.Application.Events.OnApplicationResumed();
     }
 
     void OnApplicationQuit()
@@ -257,6 +260,19 @@ public class GameUIManager : MonoSingletonBase<GameUIManager>
 
     private void LoadingFinish()
     {
+        // One panel list serves both scenes.
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "GameScene")
+        {
+            // A race starts: MainPanel takes the time since off the cooldowns when the menu loads again.
+            PlayerData.Instance.GameTS = Util.DateTime2TimeStamp(DateTime.Now);
+            ShowPanel(PanelType.GamePanel);
+        }
+        else
+        {
+            // Queued after the panels' Init, which take the time away off the cooldowns first.
+            AutoShowPanel.Instance.CheckAutoPanel();
+            ShowPanel(PanelType.MainPanel);
+        }
     }
 
      public void ShowGuidePanel()

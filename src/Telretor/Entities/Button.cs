@@ -6,6 +6,7 @@ using UnityEngine.UI;
 
 namespace Telretor.Entities
 {
+    using Events = Telretor.Application.Events;
     /// <summary>
     /// Pointer-driven button with optional sprite swaps, scale tweens, colour cross-fades and
     /// content offset for each pointer state.

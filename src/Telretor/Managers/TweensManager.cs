@@ -2,6 +2,7 @@ using DG.Tweening;
 
 namespace Telretor.Managers
 {
+    using Events = Telretor.Application.Events;
     /// <summary>
     /// Pauses every running tween when the app pauses and resumes them all when it comes back, so
     /// animations never run on in the background.

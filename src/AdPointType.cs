@@ -1,0 +1,11 @@
+public enum AdPointType
+{
+    EarnCoinSpeedStart,
+    EarnCoinSpeedEnd,
+    FlyBoxStart,
+    FlyBoxEnd,
+    FreeCarLevelUpStart,
+    FreeCarLevelUpEnd,
+    WinStart,
+    WinEnd,
+}

@@ -1,0 +1,5 @@
+public enum AtlasType
+{
+    UIAtlas,
+    CarAtlas,
+}

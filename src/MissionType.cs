@@ -1,0 +1,10 @@
+public enum MissionType
+{
+    AD,
+    CollectCoin,
+    DistanceGameKill,
+    DistanceGameMove,
+    FlyBox,
+    Kill,
+    Rank,
+}

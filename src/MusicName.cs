@@ -1,0 +1,4 @@
+public enum MusicName
+{
+    BGM1,
+}

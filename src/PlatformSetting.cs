@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PlatformSetting : SingletonBase<PlatformSetting>
+{
+    public void ExitGame()
+    {
+        Application.Quit();
+    }
+}

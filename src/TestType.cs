@@ -1,0 +1,8 @@
+/// <summary>
+/// A/B variant of a build setting.
+/// </summary>
+public enum TestType
+{
+    A,
+    B
+}

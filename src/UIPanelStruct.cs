@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class UIPanelStruct
+{
+    public PanelType panelType;
+    public PanelLayerType layerType;
+}
