@@ -120,6 +120,12 @@ static class Commands
     {
         if (type.IsEnum) return Enum.Parse(type, text);
         if (type == typeof(string)) return text;
+        // Event data and the like: a new object, as the event system would hand in.
+        if (!typeof(IConvertible).IsAssignableFrom(type))
+        {
+            ConstructorInfo ctor = type.GetConstructors()[0];
+            return ctor.Invoke(ctor.GetParameters().Select(p => p.HasDefaultValue ? p.DefaultValue : null).ToArray());
+        }
         return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
     }
 
@@ -144,9 +150,11 @@ static class Screen
     static string Print(Transform t, int depth)
     {
         string own = Describe(t.gameObject), children = "";
+        // The blank holders that the loader makes around a field's object are left out.
+        bool holder = own == null && t.name.EndsWith("Holder");
         foreach (Transform child in t)
-            if (child.gameObject.activeSelf) children += Print(child, depth + 1);
-        if (own == null && children == "") return "";
+            if (child.gameObject.activeSelf) children += Print(child, holder ? depth : depth + 1);
+        if (holder || (own == null && children == "")) return children;
         return new string(' ', depth * 2) + t.name + (own == null ? "" : ": " + own) + "\n" + children;
     }
 
