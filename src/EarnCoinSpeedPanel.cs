@@ -19,12 +19,13 @@ public class EarnCoinSpeedPanel : BasePanel
     public TextMeshProUGUI changeToEarnSpeedText;
     public TextMeshProUGUI changeToExchangeText;
     /// <summary>
-    /// Only the earning-boost page is initialised here.
+    /// Both tab pages are initialised here.
     /// </summary>
     public override void Init()
     {
         Instance = this;
         earnCoinSpeedPage.Init();
+        exchangeCoinPage.Init();
     }
     /// <summary>
     /// Show and Hide send a matching start and end ad point.

@@ -116,10 +116,10 @@ public class GameSceneBar : MonoBehaviour
             }
             else
             {
-                // This check reads the stored flag but never writes it back, so the same area is
-                // reported again on every later Awake.
+                // The new state is stored, so an area is reported once.
                 if (SingletonBase<PlayerData>.Instance.sceneUnlockList[i] != unLockTotal <= unLockCount)
                 {
+                    SingletonBase<PlayerData>.Instance.sceneUnlockList[i] = unLockTotal <= unLockCount;
                     SingletonBase<PlayerData>.Instance.GameScene = i + 1;
                     // Stays Unlock_Forest for any SceneType not listed below.
                     var collect = CollectEventType.Unlock_Forest;

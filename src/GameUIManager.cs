@@ -265,6 +265,8 @@ public class GameUIManager : MonoSingletonBase<GameUIManager>
         {
             // A race starts: MainPanel takes the time since off the cooldowns when the menu loads again.
             PlayerData.Instance.GameTS = Util.DateTime2TimeStamp(DateTime.Now);
+            // The menu preloaded here keeps no cooldown ticking, or the race would count twice.
+            panelDict[PanelType.MainPanel].CancelInvoke();
             // The races played, which MainPanel's try-car offer counts.
             PlayerData.Instance.GameCount++;
             PlayerData.Instance.LevelGameCount += PlayerData.Instance.GameMode == 0 ? 1 : 0;
