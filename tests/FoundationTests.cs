@@ -207,8 +207,9 @@ public class FoundationTests
     public void AnalyticsReachJava()
     {
         TestGame.Reset();
-        string java = CaptureOut(() => CollectInfoEvent.SendEvent(CollectEventType.QuickBuyCar, "car", "3"));
+        string java = CaptureOut(() => { CollectInfoEvent.SendEvent(CollectEventType.QuickBuyCar, "car", "3"); AndroidManager.Instance.Vibrate(2); });
         Assert.Contains("SendEvent(QuickBuyCar, {\"car\":\"3\"})", java);
+        Assert.Contains("Vibrate(2)", java);
     }
 
     [Theory]
