@@ -29,9 +29,6 @@ public class SettingData : SingletonBase<SettingData>
         get { return Path.Combine(Application.persistentDataPath, "SettingData.json"); }
     }
 
-    public bool MusicOn { get { return data.MusicOn; } set { data.MusicOn = value; } }
-    public bool SoundOn { get { return data.SoundOn; } set { data.SoundOn = value; } }
-
     public void SaveData()
     {
         Directory.CreateDirectory(Application.persistentDataPath);
