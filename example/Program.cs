@@ -154,7 +154,7 @@ static class Screen
         bool holder = own == null && t.name.EndsWith("Holder");
         foreach (Transform child in t)
             if (child.gameObject.activeSelf) children += Print(child, holder ? depth : depth + 1);
-        if (holder || (own == null && children == "")) return children;
+        if (holder || (own == null && children == "" && (depth == 0 || t.childCount > 0))) return children;
         return new string(' ', depth * 2) + t.name + (own == null ? "" : ": " + own) + "\n" + children;
     }
 

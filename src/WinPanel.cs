@@ -83,6 +83,7 @@ public class WinPanel : BasePanel
         if (!PlayerData.Instance.IsFinshGuide)
         {
             CollectInfoEvent.SendEvent(CollectEventType.Guide, new string[] { "GuideStep", "FinishGuideStage" });
+            PlayerData.Instance.IsFinshGuide = true;
         }
 
         setRank();

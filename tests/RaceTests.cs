@@ -39,12 +39,6 @@ public class RaceTests
 
     static RankItem Row(int i) => TestGame.Panel<WinPanel>(PanelType.WinPanel).rankItemContainer.GetChild(i).GetComponent<RankItem>();
 
-    // Objects the prefabs keep hidden until the code shows them.
-    static void Hide(params GameObject[] objects)
-    {
-        foreach (GameObject go in objects) go.SetActive(false);
-    }
-
     static void Ad(string answer) => GameObject.Find("AndroidManager").SendMessage("AdsCallBack", answer);
 
     [Fact]
@@ -54,7 +48,6 @@ public class RaceTests
         TestGame.Player.IsFinishShowPlayGameGuide = true;
         TestGame.Load("GameScene");
         GamePanel gp = GamePanel.Instance;
-        Hide(gp.tip);
         bool bots = false;
         Ev.BotGame += () => bots = StatesManager.currentState == StatesManager.State.Game;
         Assert.True(gp.downTime.activeSelf && !gp.control.activeSelf);
@@ -70,6 +63,7 @@ public class RaceTests
     {
         Progress pr = Race(0);
         Func<int> coins = () => pr.transform.Cast<Transform>().Count(t => t.name.StartsWith("CoinIcon") && t.gameObject.activeSelf);
+        Assert.False(pr.moveDistanceText.gameObject.activeInHierarchy || pr.maxDistanceText.gameObject.activeInHierarchy || pr.perfectTip.activeSelf || pr.flipText.gameObject.activeSelf);
         PlayerManager.player.SetPositionZ(500);
         EngineLoop.Run(1);
         Assert.InRange(pr.progressBar.GetProgress(), 0.49f, 0.5f);
@@ -106,7 +100,7 @@ public class RaceTests
         {
             Progress pr = Race(0, p => p.isRotateTip = true);
             GamePanel gp = GamePanel.Instance;
-            Hide(gp.rotateTip1, gp.rotateTip2, gp.rotatePerfectTip1, gp.rotatePerfectTip2);
+            Assert.False(gp.rotateTip1.activeSelf || gp.rotateTip2.activeSelf || gp.rotatePerfectTip1.activeSelf || gp.rotatePerfectTip2.activeSelf);
             gp.ShowRotateTip(-25);
             gp.ShowPerfectTipArea();
             Assert.Equal(!perfect, gp.rotateTip1.activeSelf && gp.rotatePerfectTip1.activeSelf);
@@ -166,7 +160,7 @@ public class RaceTests
     public void DistanceToBestAndNewRecordTipOnce()
     {
         Progress pr = Race(1, p => p.MaxDistance = 500);
-        Assert.True(pr.DistanceGamePart.activeSelf && !pr.levelGamePart.activeSelf);
+        Assert.True(pr.moveDistanceText.gameObject.activeInHierarchy && !pr.placeText.gameObject.activeInHierarchy && !pr.currentLevel.gameObject.activeInHierarchy);
         PlayerManager.player.SetPositionZ(450.7);
         EngineLoop.Frame();
         Assert.Equal("450", pr.moveDistanceText.text);
@@ -190,7 +184,7 @@ public class RaceTests
         TestGame.Load("GameScene");
         GamePlayGuidePanel g = GamePlayGuidePanel.Instance;
         Assert.True(g.gameObject.activeSelf && g.stepOne.activeSelf);
-        Hide(g.stepTwo, g.stepThree, g.stepFour);
+        Assert.False(g.stepTwo.activeSelf || g.stepThree.activeSelf || g.stepFour.activeSelf || g.stepFive.activeSelf);
         g.CloseGuide();
         Assert.False(g.gameObject.activeSelf || g.stepOne.activeSelf);
         g.ShowGuide(2);
@@ -204,9 +198,10 @@ public class RaceTests
         g.CloseGuide();
         GamePanel.Instance.ShowRotateTip(0);
         Assert.False(g.stepFour.activeSelf);
-        g.FinishGuide();
         g.ShowGuide(1);
         Assert.False(g.stepOne.activeSelf);
+        TestGame.Load("GameScene");
+        Assert.False(LevelsManager.isTutorial);
     }
 
     [Fact]
@@ -214,7 +209,6 @@ public class RaceTests
     {
         Race(0, p => p.IsPerfectRotateGuide = false);
         GamePlayGuidePanel g = GamePlayGuidePanel.Instance;
-        Hide(g.stepThree, g.stepFour, g.stepFive);
         g.ShowPerfectGuide(1);
         EngineLoop.Run(1.1f);
         Assert.True(g.stepFive.activeSelf && g.sureBtn2.activeSelf);

@@ -8,7 +8,7 @@ namespace Telretor.Application.Managers
 
         /// <summary>
         /// The rotate tip has come up, pointing at angle: the guide running shows its last step,
-        /// once. The perfect-rotation guide counts as seen from then on.
+        /// once. That guide counts as seen from then on.
         /// </summary>
         public static void ShowLastGuide(float angle)
         {
@@ -16,6 +16,7 @@ namespace Telretor.Application.Managers
             {
                 tutorialStep = 3;
                 GamePlayGuidePanel.Instance.ShowGuide(4);
+                GamePlayGuidePanel.Instance.FinishGuide();
             }
             else if (LevelsManager.isPerfectGuide && perfectGuideStep == 2)
             {
