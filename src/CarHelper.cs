@@ -24,22 +24,13 @@ public class CarHelper : SingletonBase<CarHelper>
 
     /// <summary>
     /// Coins per second with the bonuses, which add up as MainPanel shows them (100% + each bonus):
-    /// the shop bonus, the fly box's boost while its time lasts, and the earn-speed boost while its
-    /// time lasts. Example: 4x fly box and double earning give 1 + 4 + 1 = 6 times the base.
+    /// the shop bonus, the fly box's boost and the earn-speed boost (each zeroed when its time runs
+    /// out). Example: 4x fly box and double earning give 1 + 4 + 1 = 6 times the base.
     /// </summary>
     public decimal GetCarEarnSpeed()
     {
         PlayerData data = SingletonBase<PlayerData>.Instance;
-        float bonus = data.ShopEarnCoinPercent;
-        if (data.TurnEarnCoinPercentTime > 0)
-        {
-            bonus += data.TurnEarnCoinPercent;
-        }
-        if (data.EarnCoinSpeedTime > 0)
-        {
-            bonus += data.EarnCoinSpeed;
-        }
-        return GetCarEarnPerSecond() * (decimal)(1 + bonus);
+        return GetCarEarnPerSecond() * (decimal)(1 + data.ShopEarnCoinPercent + data.TurnEarnCoinPercent + data.EarnCoinSpeed);
     }
 
     // Free seats on the board at the player's level; 0 means the garage is full.

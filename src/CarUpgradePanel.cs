@@ -32,7 +32,7 @@ public class CarUpgradePanel : BasePanel
         // 0.05 * id * 100, so car 8 gives 40. The "%" goes outside the format, unlike in
         // CarSelectPanel.
         float num = 0.05f * SingletonBase<PlayerData>.Instance.MaxCarId * 100;
-        descText.text = string.Format(SingletonBase<LanguageData>.Instance.GetText("CarOperate"),num)+"%";
+        descText.text = string.Format(SingletonBase<LanguageData>.Instance.GetText("CarOperate"),num.ToString("G7"))+"%";
         
         CollectInfoEvent.SendEvent(CollectEventType.CarUnLock, "CarId", SingletonBase<PlayerData>.Instance.MaxCarId.ToString());
 

@@ -125,6 +125,16 @@ public class ExchangeCoinPage : MonoBehaviour
             item.GetComponent<ExchangeCoinItem>().Init(IDList[i]);
         }
     }
+
+    // Each time the page is shown, its rows (in ID-list order) take the current earning rate.
+    void OnEnable()
+    {
+        List<string> IDList = ExchangeCoinData.Instance.GetIDList();
+        for (int i = 0; i < container.childCount; i++)
+        {
+            container.GetChild(i).GetComponent<ExchangeCoinItem>().Init(IDList[i]);
+        }
+    }
 }
 public class ExchangeCoinPanel : BasePanel
 {

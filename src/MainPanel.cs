@@ -121,7 +121,7 @@ public class MainPanel : BasePanel
         
         shopFreePoint.SetActive(false);
 
-        // GameTS is set when a game scene was left. The seconds spent away are taken off the
+        // GameTS is set when a race starts. The seconds spent away are taken off the
         // cooldowns, floored at 0, and then it is cleared so they are only taken off once.
         if (SingletonBase<PlayerData>.Instance.GameTS !=0)
         {
@@ -664,9 +664,9 @@ public class MainPanel : BasePanel
             return;
         }
         SingletonBase<PlayerData>.Instance.Coin -=  effectCarCost;
+        CollectInfoEvent.SendEvent(CollectEventType.QuickBuyCar,new []{"CarId",effectCarId.ToString()});
         SeatPanel.Instance.BuyCar(effectCarId);
         AudioManager.Instance.PlaySound(SoundName.BuyCar);
-        CollectInfoEvent.SendEvent(CollectEventType.QuickBuyCar,new []{"CarId",effectCarId.ToString()});
     }
 
     /// <summary>

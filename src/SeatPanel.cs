@@ -95,8 +95,8 @@ public class SeatPanel : BasePage
         if (seatList[toIndex] == carId && carId < SingletonBase<CarData>.Instance.GetDataRow())
         {
             seatList[fromIndex] = 0;
-            SetCar(toIndex, carId + 1);
             SingletonBase<PlayerData>.Instance.Exp += SingletonBase<CarData>.Instance.GetMergeExp(carId);
+            SetCar(toIndex, carId + 1);
             // A seat came free for a waiting car box.
             JudgeDropRichCar();
         }

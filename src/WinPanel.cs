@@ -77,6 +77,9 @@ public class WinPanel : BasePanel
         gameLevel = Mathf.Clamp(gameLevel, 1, MaxLevel);
         // The level advances as soon as the panel shows, before any reward is claimed.
         PlayerData.Instance.GameLevel = gameLevel;
+        // The race counts towards the next area, in the slot that GameSceneBar reads for this one.
+        if (PlayerData.Instance.GameScene < PlayerData.Instance.SceneFinishCountList.Count)
+            PlayerData.Instance.SceneFinishCountList[PlayerData.Instance.GameScene]++;
 
         CollectInfoEvent.SendEvent(CollectEventType.PassStage, new string[] { "GameLevel", winLevel.ToString() });
 

@@ -14,16 +14,6 @@ public class FoundationTests
         public void Hit(int v) { n += v; }
     }
 
-    static string CaptureOut(Action action)
-    {
-        TextWriter old = Console.Out;
-        StringWriter writer = new StringWriter();
-        Console.SetOut(writer);
-        try { action(); }
-        finally { Console.SetOut(old); }
-        return writer.ToString();
-    }
-
     [Fact]
     public void EventsRouteByKeyAndArgCount()
     {
@@ -177,7 +167,7 @@ public class FoundationTests
     {
         TestGame.Reset();
         bool? gotOk = null, gotFail = null;
-        string java = CaptureOut(() => AdManager.Instance.PlayerAD(AdType.FlyBox, (a, b) => { gotOk = a; gotFail = b; }));
+        string java = TestGame.CaptureOut(() => AdManager.Instance.PlayerAD(AdType.FlyBox, (a, b) => { gotOk = a; gotFail = b; }));
         Assert.Contains("ShowAds(FlyBox)", java);
         Assert.Null(gotOk);
         GameObject.Find("AndroidManager").SendMessage("AdsCallBack", answer);
@@ -195,7 +185,7 @@ public class FoundationTests
         try
         {
             bool got = false;
-            string java = CaptureOut(() => AdManager.Instance.PlayerAD(AdType.FlyBox, (a, b) => got = a && !b));
+            string java = TestGame.CaptureOut(() => AdManager.Instance.PlayerAD(AdType.FlyBox, (a, b) => got = a && !b));
             Assert.True(got);
             Assert.DoesNotContain("ShowAds", java);
             Assert.Equal(1, MissionCheckMgr.Instance.GetProgress(MissionType.AD));
@@ -207,7 +197,7 @@ public class FoundationTests
     public void AnalyticsReachJava()
     {
         TestGame.Reset();
-        string java = CaptureOut(() => { CollectInfoEvent.SendEvent(CollectEventType.QuickBuyCar, "car", "3"); AndroidManager.Instance.Vibrate(2); });
+        string java = TestGame.CaptureOut(() => { CollectInfoEvent.SendEvent(CollectEventType.QuickBuyCar, "car", "3"); AndroidManager.Instance.Vibrate(2); });
         Assert.Contains("SendEvent(QuickBuyCar, {\"car\":\"3\"})", java);
         Assert.Contains("Vibrate(2)", java);
     }

@@ -191,6 +191,8 @@ public class MenuTests
         Assert.Equal(2, P.SeatList[1]);
         Assert.Equal((2, 0), (P.PlayerLevel, P.Exp));
         Assert.Equal("2", Main.playerLevelText.text);
+        TestGame.Panel<CarUpgradePanel>(PanelType.CarUpgradePanel).GetOnClick();
+        Assert.False(Shown(PanelType.CarUpgradePanel));
         Assert.True(Shown(PanelType.LevelUpgradePanel));
     }
 
@@ -237,13 +239,17 @@ public class MenuTests
     {
         Start(p => { p.MaxCarId = 7; p.Coin = 100000; p.BuyCarDiscount = 0.1f; });
         var prices = new System.Collections.Generic.List<string> { Main.carText.text };
-        for (int i = 0; i < 3; i++)
+        string java = TestGame.CaptureOut(() =>
         {
-            Main.CarOnClick();
-            prices.Add(Main.carText.text);
-        }
+            for (int i = 0; i < 3; i++)
+            {
+                Main.CarOnClick();
+                prices.Add(Main.carText.text);
+            }
+        });
         Assert.Equal(new[] { "315", "371", "1.08K", "438" }, prices);
         Assert.Equal(new[] { 2, 2, 3, 0 }, P.SeatList);
+        Assert.Equal(new[] { "2", "2", "3" }, java.Split("QuickBuyCar, {\"CarId\":\"").Skip(1).Select(s => s.Substring(0, 1)));
         Assert.Equal("2", Main.carImage.sprite.name);
     }
 
@@ -273,6 +279,9 @@ public class MenuTests
         Assert.Equal(offer ? "MainScene" : "GameScene", Scene);
         Assert.True(!offer || Shown(PanelType.TryPanel));
         Assert.Equal(offer ? 3 : 0, P.TryCarId);
+        if (offer) TestGame.Panel<TryPanel>(PanelType.TryPanel).StartOnClick();
+        EngineLoop.Frame();
+        Assert.Equal("GameScene", Scene);
     }
 
     // Job 9
@@ -445,8 +454,8 @@ public class MenuTests
         Assert.Equal((40, 1f, 150f), (P.Jewel, P.EarnCoinSpeed, P.EarnCoinSpeedTime));
         Assert.Equal(("02:30", "02:30"), (page.remainTime.text, Main.earnCoinSpeedText.text));
         Assert.Equal(150 / 1800f, page.progress.fillAmount);
-        EngineLoop.Run(1);
         Assert.Equal("6/s", Main.speedText.text);
+        EngineLoop.Run(1);
         Assert.Equal("02:29", page.remainTime.text);
         page.JewelOnClick();
         Assert.Equal(299f, P.EarnCoinSpeedTime);
@@ -482,6 +491,8 @@ public class MenuTests
     {
         TestGame.NewGame();
         P.SeatList[0] = 2;
+        Main.CoinOnClick();
+        Assert.Equal("10.80K", EarnCoinSpeedPanel.Instance.exchangeCoinPage.GetComponentInChildren<ExchangeCoinItem>().coinGet.text);
         Main.BuyCoinOnClick();
         ExchangeCoinItem[] rows = ExchangeCoinPanel.Instance.container.GetComponentsInChildren<ExchangeCoinItem>();
         Assert.Equal(new[] { "10.80K", "43.20K", "129.60K", "5" }, rows.Select(r => r.coinGet.text));
@@ -610,7 +621,7 @@ public class MenuTests
         Assert.False(Shown(PanelType.CarUpgradePanel));
         Assert.Equal(50, P.Jewel);
         SeatPanel.Instance.DragCar(1, 2);
-        Assert.Equal("Buggy", u.nameText.text);
+        Assert.Equal(("Buggy", "Control +15%"), (u.nameText.text, u.descText.text));
         u.VideoOnClick();
         Ad("Success");
         Assert.Equal(75, P.Jewel);
@@ -694,22 +705,15 @@ public class MenuTests
     {
         TestGame.NewGame();
         P.SceneFinishCountList[1] = 5;
-        TextWriter console = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try
+        string log = TestGame.CaptureOut(() =>
         {
             TestGame.Load("MainScene");
             Assert.Equal(2, P.GameScene);
             Main.GetComponentInChildren<GameSceneBar>().LeftBtnOnclick();
             Assert.Equal(1, P.GameScene);
             TestGame.Load("MainScene");
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Single(log.ToString().Split('\n'), l => l.Contains("Unlock_Cave"));
+        });
+        Assert.Single(log.Split('\n'), l => l.Contains("Unlock_Cave"));
         Assert.Equal(1, P.GameScene);
     }
 }

@@ -231,6 +231,7 @@ public class RaceTests
         WinPanel w = TestGame.Panel<WinPanel>(PanelType.WinPanel);
         Assert.Equal(5, w.winLevel);
         Assert.Equal(6, p.GameLevel);
+        Assert.Equal(1, p.SceneFinishCountList[1]);
         Assert.Equal("Me", Row(0).nameText.text);
         Assert.Equal("9", Row(8).rankText.text);
         Assert.Equal(-494f, Row(0).transform.localPosition.y, 1);

@@ -58,4 +58,15 @@ public static class TestGame
     {
         get { return PlayerData.Instance; }
     }
+
+    // What the code prints meanwhile (the device's Java side prints each call).
+    public static string CaptureOut(Action action)
+    {
+        TextWriter old = Console.Out;
+        StringWriter writer = new StringWriter();
+        Console.SetOut(writer);
+        try { action(); }
+        finally { Console.SetOut(old); }
+        return writer.ToString();
+    }
 }
