@@ -6,8 +6,8 @@ using DG.Tweening;
 /// </summary>
 public class CameraSpeedUpEffects : MonoSingletonBase<CameraSpeedUpEffects>
 {
-    public float normalFieldOfView = 60f;
-    public float fieldOfView = 60f;
+    private float normalFieldOfView = 60f;
+    private float fieldOfView = 60f;
 
     private Sequence effect;
 

@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text;
 using UnityEngine;
 
 /// <summary>
 /// A table read from Resources/Data/&lt;name&gt;.csv: the first row names the columns, the first column
-/// holds each row's ID. Cells may be quoted ("a, b" and "" for a quote).
+/// holds each row's ID.
 /// </summary>
 public class ICSVData<T> : SingletonBase<T> where T : ICSVData<T>, new()
 {
@@ -82,52 +81,11 @@ public class ICSVData<T> : SingletonBase<T> where T : ICSVData<T>, new()
     private static List<List<string>> Parse(string text)
     {
         List<List<string>> table = new List<List<string>>();
-        List<string> row = new List<string>();
-        StringBuilder cell = new StringBuilder();
-        bool quoted = false;
-        text = text.TrimStart('\uFEFF') + "\n";
-        for (int i = 0; i < text.Length; i++)
+        foreach (string line in text.Split('\n'))
         {
-            char c = text[i];
-            if (quoted)
+            if (line != string.Empty)
             {
-                if (c != '"')
-                {
-                    cell.Append(c);
-                }
-                else if (i + 1 < text.Length && text[i + 1] == '"')
-                {
-                    cell.Append('"');
-                    i++;
-                }
-                else
-                {
-                    quoted = false;
-                }
-            }
-            else if (c == '"')
-            {
-                quoted = true;
-            }
-            else if (c == ',')
-            {
-                row.Add(cell.ToString());
-                cell.Clear();
-            }
-            else if (c == '\r' || c == '\n')
-            {
-                row.Add(cell.ToString());
-                cell.Clear();
-                // Blank lines (and the \n of a \r\n pair) end no row.
-                if (row.Count > 1 || row[0] != string.Empty)
-                {
-                    table.Add(row);
-                }
-                row = new List<string>();
-            }
-            else
-            {
-                cell.Append(c);
+                table.Add(new List<string>(line.Split(',')));
             }
         }
         return table;

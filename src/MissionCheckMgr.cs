@@ -23,7 +23,7 @@ public class MissionCheckMgr : MonoSingletonBase<MissionCheckMgr>
         progressDict[missionType] = Math.Max(GetProgress(missionType), value);
     }
 
-    public int GetProgress(MissionType missionType)
+    internal int GetProgress(MissionType missionType)
     {
         return progressDict.TryGetValue(missionType, out int progress) ? progress : 0;
     }

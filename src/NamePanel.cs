@@ -39,12 +39,6 @@ public class NamePanel : BasePanel
         nameText.text = name;
     }
 
-    public void RandomNameOnClick()
-    {
-        SetName(PlayerNameData.Instance.getRandomName());
-        AudioManager.Instance.PlaySound(SoundName.umenucl01);
-    }
-
     /// <summary>
     /// Hiding shows MainPanel again, which reads the new name. The race is started without the
     /// try-car offer; an empty name stays unset, so LevelOnClick simply opens this panel again.

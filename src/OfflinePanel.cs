@@ -26,8 +26,6 @@ public class OfflinePanel : BasePanel
     public void CollectOnClick()
     {
         SingletonBase<PlayerData>.Instance.Coin += reward;
-        // Cleared so a second press before the panel is gone pays nothing.
-        reward = 0;
         AudioManager.Instance.PlaySound(SoundName.GetAward);
         UIManager.Instance.HidePanel();
     }

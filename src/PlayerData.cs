@@ -216,7 +216,7 @@ public class PlayerData : SingletonBase<PlayerData>
     public int TryCarId { get { return data.TryCarId; } set { data.TryCarId = value; } }
     public int showCarID { get { return data.showCarID; } set { data.showCarID = value; } }
     public int CarBoxNum { get { return data.CarBoxNum; } set { data.CarBoxNum = value; } }
-    public float BuyCarDiscount { get { return data.BuyCarDiscount; } set { data.BuyCarDiscount = value; } }
+    public float BuyCarDiscount { get { return data.BuyCarDiscount; } }
     public int TicketCount { get { return data.TicketCount; } set { data.TicketCount = value; } }
     public string UserName { get { return data.UserName; } set { data.UserName = value; } }
     public bool IsFinishCharacterGuide { get { return data.IsFinishCharacterGuide; } set { data.IsFinishCharacterGuide = value; } }
@@ -224,7 +224,7 @@ public class PlayerData : SingletonBase<PlayerData>
     public bool IsFinshGuide { get { return data.IsFinshGuide; } set { data.IsFinshGuide = value; } }
     public bool IsPerfectRotateGuide { get { return data.IsPerfectRotateGuide; } set { data.IsPerfectRotateGuide = value; } }
     public bool IsDistaneGameGuide { get { return data.IsDistaneGameGuide; } set { data.IsDistaneGameGuide = value; } }
-    public bool isRotateTip { get { return data.isRotateTip; } set { data.isRotateTip = value; } }
+    public bool isRotateTip { get { return data.isRotateTip; } }
     // Index = area id - 1.
     public List<int> SceneFinishCountList { get { return data.SceneFinishCountList; } }
     public List<bool> sceneUnlockList { get { return data.sceneUnlockList; } }

@@ -14,9 +14,4 @@ public class RedPointMgr : SingletonBase<RedPointMgr>
     {
         redPoints.Remove(panelType);
     }
-
-    public bool HasRedPoint(PanelType panelType)
-    {
-        return redPoints.Contains(panelType);
-    }
 }

@@ -109,19 +109,6 @@ public class SeatPanel : BasePage
     }
 
     /// <summary>
-    /// The end of a drag onto the trash: the car is sold for its sell price.
-    /// </summary>
-    public void SellCar(int seatIndex)
-    {
-        List<int> seatList = SingletonBase<PlayerData>.Instance.SeatList;
-        if (seatList[seatIndex] == 0)
-            return;
-        SingletonBase<PlayerData>.Instance.Coin += SingletonBase<CarData>.Instance.GetSellGold(seatList[seatIndex]);
-        seatList[seatIndex] = 0;
-        JudgeDropRichCar();
-    }
-
-    /// <summary>
     /// A new best car is shown by CarUpgradePanel and announced as "MaxCarIdChange".
     /// </summary>
     void SetCar(int seatIndex, int carId)

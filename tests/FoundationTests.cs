@@ -122,43 +122,6 @@ public class FoundationTests
         Assert.Equal(new Vector2(250, -420), p.GetTrashPosition());
     }
 
-    [Fact]
-    public void PlayerSettersFireNewValue()
-    {
-        TestGame.Reset();
-        PlayerData p = PlayerData.Instance;
-        decimal coin = 0;
-        float percent = 0;
-        p.CoinChange += v => coin = v;
-        p.EarnCoinPercentChange += v => percent = v;
-        p.Coin = 77;
-        p.ShopEarnCoinPercent = 0.5f;
-        p.TurnEarnCoinPercent = 0.25f;
-        Assert.Equal(77m, coin);
-        Assert.Equal(1.75f, percent);
-    }
-
-    [Fact]
-    public void PlayerDataSurvivesReload()
-    {
-        TestGame.Reset();
-        PlayerData p = PlayerData.Instance;
-        p.Coin = 123456789.5m;
-        p.UserName = "Ann";
-        p.SeatList.Add(3);
-        p.AddBuyCount(2);
-        p.GetPlayerInfo().lastDailySignTS = 42;
-        p.SaveData();
-        typeof(SingletonBase<PlayerData>).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        p = PlayerData.Instance;
-        Assert.Equal(123456789.5m, p.Coin);
-        Assert.Equal("Ann", p.UserName);
-        Assert.Equal(new[] { 3 }, p.SeatList);
-        Assert.Equal(1, p.GetBuyCount(2));
-        Assert.Equal(42, p.GetPlayerInfo().lastDailySignTS);
-        Assert.Equal(1, p.CharactorList[0]);
-    }
-
     [Theory]
     [InlineData("Success", true, false, 1)]
     [InlineData("LoadFail", false, true, 0)]

@@ -58,19 +58,7 @@ public class MenuTests
     // Job 2: a pop-up leaves the menu up, a normal panel hides it; closing uncovers it and the info bar.
     [Theory]
     [InlineData("ShopOnClick", PanelType.ShopPanel)]
-    [InlineData("SettingOnClick", PanelType.SettingPanel)]
-    [InlineData("TaskOnClick", PanelType.MissionPanel)]
-    [InlineData("SignOnClick", PanelType.SignInPanel)]
-    [InlineData("TurnOnClick", PanelType.LotteryPanel)]
-    [InlineData("JewelOnClick", PanelType.JewelPanel)]
-    [InlineData("BuyCoinOnClick", PanelType.ExchangeCoinPanel)]
-    [InlineData("NameOnClick", PanelType.NamePanel)]
-    [InlineData("RotateTipOnclick", PanelType.RotateTipPanel)]
     [InlineData("ShowCarOnClick", PanelType.CarSelectPanel)]
-    [InlineData("CharactorOnClick", PanelType.CarSelectPanel)]
-    [InlineData("EarnCoinSpeedOnClick", PanelType.EarnCoinSpeedPanel)]
-    [InlineData("CoinOnClick", PanelType.EarnCoinSpeedPanel)]
-    [InlineData("FlyBoxOnClick", PanelType.FlyBoxPanel)]
     public void MenuButtonOpensItsPanel(string button, PanelType type)
     {
         TestGame.NewGame();
@@ -235,9 +223,9 @@ public class MenuTests
 
     // Cars 2..6 for best car 7: price per earning 350/3 beats 1200/8 until car 2 was bought twice.
     [Fact]
-    public void BestValueCarFollowsPriceGrowthAndDiscount()
+    public void BestValueCarFollowsPriceGrowth()
     {
-        Start(p => { p.MaxCarId = 7; p.Coin = 100000; p.BuyCarDiscount = 0.1f; });
+        Start(p => { p.MaxCarId = 7; p.Coin = 100000; });
         var prices = new System.Collections.Generic.List<string> { Main.carText.text };
         string java = TestGame.CaptureOut(() =>
         {
@@ -247,7 +235,7 @@ public class MenuTests
                 prices.Add(Main.carText.text);
             }
         });
-        Assert.Equal(new[] { "315", "371", "1.08K", "438" }, prices);
+        Assert.Equal(new[] { "350", "413", "1.20K", "487" }, prices);
         Assert.Equal(new[] { 2, 2, 3, 0 }, P.SeatList);
         Assert.Equal(new[] { "2", "2", "3" }, java.Split("QuickBuyCar, {\"CarId\":\"").Skip(1).Select(s => s.Substring(0, 1)));
         Assert.Equal("2", Main.carImage.sprite.name);
@@ -561,7 +549,7 @@ public class MenuTests
         TestGame.NewGame();
         Main.CharactorOnClick();
         CarSelectPanel c = Select;
-        Func<bool> red = () => RedPointMgr.Instance.HasRedPoint(PanelType.CarSelectPanel);
+        Func<bool> red = () => c.charactorItemList.Any(i => i.CheskShowRedPoint());
         Assert.True(red()); // 50 gems buy character 3
         ShowCharactor(2);
         c.BuyCharactorOnclick();

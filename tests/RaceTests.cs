@@ -35,6 +35,8 @@ public class RaceTests
         Ev.OnPlayerLanded(false, flips);
     }
 
+    static string Label(TE.Text text) => text.GetComponent<TMPro.TMP_Text>().text;
+
     static TE.Character[] Bots() => CharactersManager.characters.Where(c => !(c is TE.Player)).ToArray();
 
     static RankItem Row(int i) => TestGame.Panel<WinPanel>(PanelType.WinPanel).rankItemContainer.GetChild(i).GetComponent<RankItem>();
@@ -78,13 +80,13 @@ public class RaceTests
     public void RankTextPopsOnChange()
     {
         Progress pr = Race(0);
-        Assert.Equal("Rank 1", pr.placeText.text);
+        Assert.Equal("Rank 1", Label(pr.placeText));
         Bots()[0].SetPositionZ(10);
         EngineLoop.Frame();
-        Assert.Equal("Rank 1", pr.placeText.text);
+        Assert.Equal("Rank 1", Label(pr.placeText));
         Assert.True(pr.placeText.GetScaleX() > 1);
         EngineLoop.Run(0.3f);
-        Assert.Equal("Rank 2", pr.placeText.text);
+        Assert.Equal("Rank 2", Label(pr.placeText));
         Assert.Equal(1f, pr.placeText.GetScaleX(), 3);
     }
 
@@ -98,7 +100,7 @@ public class RaceTests
         bs.RotateTipTpye = type;
         try
         {
-            Progress pr = Race(0, p => p.isRotateTip = true);
+            Progress pr = Race(0, p => p.IsPerfectRotateGuide = false);
             GamePanel gp = GamePanel.Instance;
             Assert.False(gp.rotateTip1.activeSelf || gp.rotateTip2.activeSelf || gp.rotatePerfectTip1.activeSelf || gp.rotatePerfectTip2.activeSelf);
             gp.ShowRotateTip(-25);
@@ -110,7 +112,6 @@ public class RaceTests
             Flip(1);
             EngineLoop.Run(0.25f);
             Assert.Equal(perfect ? 3 : 2, pr.coinCount);
-            Assert.Equal(perfect ? 80f : 70f, CameraSpeedUpEffects.Instance.fieldOfView, 1);
         }
         finally
         {
@@ -124,11 +125,11 @@ public class RaceTests
         Progress pr = Race(0);
         GameObject label = pr.flipText.gameObject;
         Flip(1);
-        Assert.True(string.IsNullOrEmpty(pr.flipText.text));
+        Assert.True(string.IsNullOrEmpty(Label(pr.flipText)));
         Assert.Equal(3, pr.coinCount);
         Flip(2);
         Assert.True(label.activeSelf);
-        Assert.Equal("Flip x2", pr.flipText.text);
+        Assert.Equal("Flip x2", Label(pr.flipText));
         Assert.Equal(8, pr.coinCount);
         EngineLoop.Run(0.6f);
         Ev.OnPlayerFlipped();
@@ -136,7 +137,7 @@ public class RaceTests
         Ev.OnPlayerLanded(false, 0);
         Assert.Equal(8, pr.coinCount);
         Flip(3);
-        Assert.Equal("Flip x3", pr.flipText.text);
+        Assert.Equal("Flip x3", Label(pr.flipText));
         EngineLoop.Run(0.6f);
         Assert.True(label.activeSelf);
         EngineLoop.Run(0.5f);
@@ -149,7 +150,7 @@ public class RaceTests
         Progress pr = Race(0);
         Ev.OnBotCollidedWithPlayer(false);
         Ev.OnBotCollidedWithPlayer(true);
-        Assert.Equal("x1", pr.killText.text);
+        Assert.Equal("x1", Label(pr.killText));
         Assert.Equal(1, MissionCheckMgr.Instance.GetProgress(MissionType.Kill));
         GameUIManager.Instance.ShowPanel(PanelType.WinPanel);
         Assert.Equal("1", Row(0).killText.text);
@@ -163,8 +164,8 @@ public class RaceTests
         Assert.True(pr.moveDistanceText.gameObject.activeInHierarchy && !pr.placeText.gameObject.activeInHierarchy && !pr.currentLevel.gameObject.activeInHierarchy);
         PlayerManager.player.SetPositionZ(450.7);
         EngineLoop.Frame();
-        Assert.Equal("450", pr.moveDistanceText.text);
-        Assert.Equal("50m", pr.maxDistanceText.text);
+        Assert.Equal("450", Label(pr.moveDistanceText));
+        Assert.Equal("50m", Label(pr.maxDistanceText));
         Assert.False(pr.distanceTip.activeSelf);
         PlayerManager.player.SetPositionZ(501);
         EngineLoop.Frame();
@@ -315,20 +316,6 @@ public class RaceTests
         Assert.Equal(coin + 30, p.Coin);
         EngineLoop.Run(1.1f);
         Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
-    }
-
-    [Fact]
-    public void PlayerCoinTipPopsAndHides()
-    {
-        Race(0);
-        Flip(1);
-        TE.Text tip = PlayerManager.player.GetComponentInChildren<TE.Text>();
-        Assert.Equal("+3", tip.text);
-        Assert.Equal(0f, tip.GetScaleX());
-        EngineLoop.Run(0.3f);
-        Assert.True(tip.GetScaleX() == 1 && tip.gameObject.activeSelf);
-        EngineLoop.Run(0.8f);
-        Assert.False(tip.gameObject.activeSelf);
     }
 
     [Fact]

@@ -9,8 +9,6 @@ namespace Telretor.Entities
     [RequireComponent(typeof(TextMeshProUGUI))]
     public class Text : Node
     {
-        public string text => GetComponent<TMP_Text>().text;
-
         public Color color
         {
             get { return GetComponent<TMP_Text>().color; }

@@ -6,7 +6,7 @@ namespace Telretor.Application.Managers
         public static bool isPerfectGuide;
 
         // Track position (z) of the level's finish line.
-        public static float finishZ = 1000f;
+        private static float finishZ = 1000f;
 
         /// <summary>
         /// Called by the race world when it builds a level: a level race is the tutorial until the
