@@ -7,13 +7,12 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InBack, OutBack, InOutBack }
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum UpdateType { Normal, Late, Fixed, Manual }
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum Ease { Linear, InQuad, OutQuad, OutBack }
+    public enum LoopType { Restart, Yoyo }
+    public enum UpdateType { Normal }
+    public enum LogBehaviour { ErrorsOnly }
 
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
@@ -77,9 +76,6 @@ namespace DG.Tweening
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
             => Make(null, getter, setter, endValue, duration, LerpF, AddF);
 
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
-            => Make(null, getter, setter, endValue, duration, LerpV, AddV);
-
         // Kills the live tweens whose target or id is the given object; returns how many.
         public static int Kill(object targetOrId, bool complete = false)
             => targetOrId == null ? 0 : Each(t => t.target == targetOrId || targetOrId.Equals(t.id), t => t.KillNow(complete));
@@ -103,7 +99,7 @@ namespace DG.Tweening
         }
 
         // A tweener on any value type: the start is read when the tween starts; f is the eased position
-        // (0 start, 1 end; beyond for OutBack overshoot and incremental loops).
+        // (0 start, 1 end; beyond for OutBack overshoot).
         internal static Tweener Make<T>(object target, DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration,
             Func<T, T, float, T> lerp, Func<T, T, T> add)
         {
@@ -124,23 +120,14 @@ namespace DG.Tweening
             => new Vector3(a.x + (b.x - a.x) * f, a.y + (b.y - a.y) * f, a.z + (b.z - a.z) * f);
         internal static Vector3 AddV(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
-        // Sine eases use the quad curves.
         internal static float Evaluate(Ease ease, float t)
         {
             float u = 1 - t;
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine:
                 case Ease.InQuad: return t * t;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1 - u * u * u;
-                case Ease.InOutSine:
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * u * u;
-                case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - 4 * u * u * u;
-                case Ease.InBack: return t * t * (2.70158f * t - 1.70158f);
                 case Ease.OutBack: return 1 - u * u * (2.70158f * u - 1.70158f);
-                case Ease.InOutBack: return t < 0.5f ? Evaluate(Ease.InBack, 2 * t) / 2 : 1 - Evaluate(Ease.InBack, 2 * u) / 2;
                 default: return 1 - u * u;
             }
         }

@@ -14,11 +14,9 @@ namespace DG.Tweening
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
 
         public static Sequence Append(this Sequence s, Tween t) => s.Add(s.duration, t, null);
         public static Sequence Join(this Sequence s, Tween t) => s.Add(s.lastStart, t, null);
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t) => s.Add(atPosition, t, null);
         public static Sequence AppendInterval(this Sequence s, float interval) { s.duration += interval; return s; }
         public static Sequence PrependInterval(this Sequence s, float interval) => s.Prepend(interval);
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) => s.Add(s.duration, null, callback);
@@ -29,20 +27,7 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         public static void Kill(this Tween t, bool complete = false) => t?.KillNow(complete);
-
-        public static void Complete(this Tween t)
-        {
-            if (t == null || !t.active || t.loops < 0)
-                return;
-            t.Goto(t.FullDuration);
-            if (t.parent == null)
-                t.KillNow(false);
-        }
-
-        public static T Pause<T>(this T t) where T : Tween { if (t != null) t.playing = false; return t; }
-        public static T Play<T>(this T t) where T : Tween { if (t != null) t.playing = true; return t; }
         public static bool IsActive(this Tween t) => t != null && t.active;
-        public static bool IsPlaying(this Tween t) => t != null && t.active && t.playing;
     }
 
     // Each shortcut records the transform as its target (for DOKill); single-axis moves tween only that axis.
@@ -63,24 +48,14 @@ namespace DG.Tweening
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration)
             => V(t, () => t.position, v => t.position = v, endValue, duration);
 
-        public static Tweener DOMoveX(this Transform t, float endValue, float duration)
-            => F(t, () => t.position.x, x => { Vector3 p = t.position; p.x = x; t.position = p; }, endValue, duration);
-
         public static Tweener DOMoveY(this Transform t, float endValue, float duration)
             => F(t, () => t.position.y, y => { Vector3 p = t.position; p.y = y; t.position = p; }, endValue, duration);
-
-        public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration)
-            => V(t, () => t.localPosition, v => t.localPosition = v, endValue, duration);
 
         public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration)
             => F(t, () => t.localPosition.x, x => { Vector3 p = t.localPosition; p.x = x; t.localPosition = p; }, endValue, duration);
 
         public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration)
             => F(t, () => t.localPosition.y, y => { Vector3 p = t.localPosition; p.y = y; t.localPosition = p; }, endValue, duration);
-
-        // Euler angles are interpolated straight, not along the shortest turn.
-        public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration)
-            => V(t, () => t.localEulerAngles, v => t.localEulerAngles = v, endValue, duration);
 
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
     }

@@ -9,7 +9,7 @@ namespace DG.Tweening
     {
         public object id;
         public object target;
-        public TweenCallback onUpdate, onComplete, onKill;
+        public TweenCallback onUpdate, onComplete;
         internal float delay, duration, elapsed;
         internal int loops = 1;
         internal LoopType loopType;
@@ -64,7 +64,6 @@ namespace DG.Tweening
             if (complete && loops >= 0)
                 Goto(FullDuration);
             active = false;
-            onKill?.Invoke();
         }
     }
 
@@ -90,11 +89,11 @@ namespace DG.Tweening
                 loop = Math.Max(loops, 1) - 1;
             if (loopType == LoopType.Yoyo && loop % 2 == 1)
                 f = 1 - f;
-            apply(DOTween.Evaluate(ease, f) + (loopType == LoopType.Incremental ? loop : 0));
+            apply(DOTween.Evaluate(ease, f));
         }
     }
 
-    // The timeline is played linearly (no ease); Incremental loops play as Restart.
+    // The timeline is played linearly (no ease); every loop plays as Restart.
     public sealed class Sequence : Tween
     {
         readonly List<(float at, Tween tween, TweenCallback callback)> items = new List<(float, Tween, TweenCallback)>();
@@ -142,55 +141,38 @@ namespace DG.Tweening
                 return;
             if (duration <= 0)
             {
-                Segment(-1, 0, false);
+                Segment(-1, 0);
                 position = time;
                 return;
             }
-            bool yoyo = loopType == LoopType.Yoyo;
             int first = position < 0 ? 0 : Loop(position), last = Loop(time);
             for (int loop = first; loop <= last; loop++)
             {
-                if (loop > first && !yoyo)
+                if (loop > first)
                     Rewind();
-                // -1 lets a callback at the very start fire; a yoyo turn fires its callback only once.
-                float from = loop > first ? (yoyo ? 0 : -1) : position < 0 ? -1 : position - loop * duration;
+                // -1 lets a callback at the very start fire.
+                float from = loop > first ? -1 : position < 0 ? -1 : position - loop * duration;
                 float to = loop < last ? duration : time - loop * duration;
-                Segment(from, to, yoyo && loop % 2 == 1);
+                Segment(from, to);
             }
             position = time;
         }
 
         int Loop(float time) => loops < 0 ? (int)(time / duration) : Math.Min((int)(time / duration), loops - 1);
 
-        // Plays the timeline from `from` to `to` (loop time); backwards a yoyo loop runs the timeline in reverse.
-        void Segment(float from, float to, bool backwards)
+        // Plays the timeline from `from` to `to` (loop time).
+        void Segment(float from, float to)
         {
-            if (!backwards)
-            {
-                for (int i = 0; i < items.Count; i++)
-                {
-                    var (at, tween, callback) = items[i];
-                    if (tween == null)
-                    {
-                        if (at > from && at <= to)
-                            callback?.Invoke();
-                    }
-                    else if (to >= at)
-                        tween.Goto(Math.Min(to - at, tween.FullDuration));
-                }
-                return;
-            }
-            float low = duration - to, high = duration - from;
-            for (int i = items.Count - 1; i >= 0; i--)
+            for (int i = 0; i < items.Count; i++)
             {
                 var (at, tween, callback) = items[i];
                 if (tween == null)
                 {
-                    if (at >= low && at < high)
+                    if (at > from && at <= to)
                         callback?.Invoke();
                 }
-                else if (tween.started)
-                    tween.Goto(Math.Max(0, Math.Min(low - at, tween.FullDuration)));
+                else if (to >= at)
+                    tween.Goto(Math.Min(to - at, tween.FullDuration));
             }
         }
 

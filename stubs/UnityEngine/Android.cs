@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         protected readonly string className;
 
@@ -11,34 +11,10 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) => Print(methodName, args);
 
-        public T Call<T>(string methodName, params object[] args)
-        {
-            Print(methodName, args);
-            return default;
-        }
-
-        public void CallStatic(string methodName, params object[] args) => Print(methodName, args);
-
-        public T CallStatic<T>(string methodName, params object[] args)
-        {
-            Print(methodName, args);
-            return default;
-        }
-
         // A Java object field comes back as an object named after the field.
-        public T GetStatic<T>(string fieldName)
-        {
-            if (typeof(T) == typeof(AndroidJavaClass))
-            {
-                return (T)(object)new AndroidJavaClass(fieldName);
-            }
-            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default;
-        }
+        public T GetStatic<T>(string fieldName) => (T)(object)new AndroidJavaObject(fieldName);
 
         void Print(string methodName, object[] args) => Console.Out.WriteLine($"[Java] {className}.{methodName}({string.Join(", ", args)})");
-
-        // Nothing is held on the Java side.
-        public void Dispose() => GC.SuppressFinalize(this);
     }
 
     public class AndroidJavaClass : AndroidJavaObject

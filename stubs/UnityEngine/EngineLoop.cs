@@ -19,7 +19,6 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         internal static readonly List<Timer> timers = new List<Timer>();
-        internal static readonly List<(Object obj, float due)> doomed = new List<(Object, float)>();
 
         // Raised once a frame after LateUpdate (DOTween advances its tweens here).
         public static event Action Tick;
@@ -54,14 +53,6 @@ namespace UnityEngine
                 Debug.LogException(e);
             }
             Input.EndFrame();
-            foreach (var d in doomed.ToArray())
-            {
-                if (d.due <= Time.time)
-                {
-                    doomed.Remove(d);
-                    DestroyNow(d.obj, false);
-                }
-            }
             Sweep();
         }
 
@@ -99,7 +90,6 @@ namespace UnityEngine
             objects.Clear();
             routines.Clear();
             timers.Clear();
-            doomed.Clear();
             SceneManager.Reset();
             Time.Reset();
             Input.Reset();
@@ -211,29 +201,14 @@ namespace UnityEngine
             }
         }
 
-        internal static void DestroyNow(Object o, bool silent)
+        internal static void DestroyNow(GameObject g, bool silent)
         {
-            if (!o)
+            if (!g)
             {
                 return;
             }
-            switch (o)
-            {
-                case GameObject g:
-                    g.tr.parentT?.children.Remove(g.tr);
-                    Kill(g, silent);
-                    break;
-                case Transform _:
-                    Debug.LogError("Destroying the transform component is not permitted; destroy the GameObject instead.");
-                    break;
-                case Component c:
-                    TearDown(c, silent);
-                    c.go.components.Remove(c);
-                    break;
-                default:
-                    o.destroyed = true;
-                    break;
-            }
+            g.tr.parentT?.children.Remove(g.tr);
+            Kill(g, silent);
         }
 
         static void Kill(GameObject g, bool silent)
@@ -258,13 +233,11 @@ namespace UnityEngine
 
     public static class Time
     {
-        static double time_, unscaled;
+        static double time_;
 
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)time_;
-        public static float unscaledTime => (float)unscaled;
-        public static float realtimeSinceStartup => (float)unscaled;
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
@@ -273,13 +246,12 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time_ += deltaTime;
-            unscaled += dt;
             frameCount++;
         }
 
         internal static void Reset()
         {
-            time_ = unscaled = 0;
+            time_ = 0;
             deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0;
             timeScale = 1f;
@@ -294,7 +266,6 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) => pending.Add(key);
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
 
         internal static void BeginFrame()
         {
@@ -313,9 +284,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319, Mouse0 = 323, Mouse1, Mouse2,
+        Escape = 27,
     }
 }

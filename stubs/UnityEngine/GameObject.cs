@@ -5,8 +5,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -15,8 +13,6 @@ namespace UnityEngine
         internal bool dontDestroy;
         // Part of a prefab asset (from Resources.Load): not in the scene, so it receives no messages.
         internal bool isPrefab;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -112,24 +108,9 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => Below(includeInactive).SelectMany(g => g.GetComponents<T>()).FirstOrDefault();
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => GetComponentsInChildren(type, includeInactive).FirstOrDefault();
-
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Below(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Below(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = tr; t != null; t = t.parentT)
-            {
-                T c = t.go.GetComponent<T>();
-                if (c != null)
-                {
-                    return c;
-                }
-            }
-            return default;
-        }
 
         // This object and its descendants, depth first; inactive ones are skipped unless asked for.
         IEnumerable<GameObject> Below(bool includeInactive)
@@ -148,9 +129,7 @@ namespace UnityEngine
             }
         }
 
-        public void SendMessage(string methodName, object value = null) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value = null)
         {
             bool received = false;
             if (activeInHierarchy)
@@ -160,25 +139,20 @@ namespace UnityEngine
                     received |= c is MonoBehaviour && Messages.Send(c, methodName, new[] { value });
                 }
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
             {
                 Debug.LogError($"SendMessage {methodName} has no receiver!");
             }
         }
 
-        // Finds an active object by name, or by a path of names such as "Canvas/Panel".
+        // Finds an active object by name.
         public static GameObject Find(string name)
         {
-            string[] path = name.Trim('/').Split('/');
             foreach (GameObject g in EngineLoop.objects.ToArray())
             {
-                if (g.name == path[0] && g.activeInHierarchy && (path.Length == 1 || g.tr.parentT == null))
+                if (g.name == name && g.activeInHierarchy)
                 {
-                    Transform t = path.Length == 1 ? g.tr : g.tr.Find(string.Join("/", path.Skip(1)));
-                    if (t != null && t.go.activeInHierarchy)
-                    {
-                        return t.go;
-                    }
+                    return g;
                 }
             }
             return null;

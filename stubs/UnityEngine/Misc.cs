@@ -1,4 +1,4 @@
-// Stand-in for Unity's smaller engine types (not the real engine): Debug, Application, Shader, inspector attributes, Sprite, renderers, Material, TextMesh, Camera, CanvasGroup, Canvas.
+// Stand-in for Unity's smaller engine types (not the real engine): Debug, Application, Shader, inspector attributes, Sprite, renderers, Material, TextMesh, Camera, CanvasGroup.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,14 +7,7 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static void Log(object message) => Console.Out.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => Console.Out.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => LogError(exception);
     }
 
@@ -29,7 +22,6 @@ namespace UnityEngine
             set => dataPath = value;
         }
 
-        public static bool isPlaying => true;
         // Not a Unity API: set by Quit, for the host to stop.
         public static bool isQuitRequested { get; set; }
 
@@ -44,11 +36,8 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, float> globals = new Dictionary<string, float>();
 
-        public static Shader Find(string name) => new Shader { name = name };
         public static void SetGlobalInt(string name, int value) => globals[name] = value;
         public static void SetGlobalFloat(string name, float value) => globals[name] = value;
-        public static int GetGlobalInt(string name) => (int)GetGlobalFloat(name);
-        public static float GetGlobalFloat(string name) => globals.TryGetValue(name, out float v) ? v : 0f;
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -71,40 +60,13 @@ namespace UnityEngine
         public TooltipAttribute(string tooltip) => this.tooltip = tooltip;
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
-    public class RangeAttribute : Attribute
-    {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TextAreaAttribute : Attribute
-    {
-        public readonly int minLines, maxLines;
-        public TextAreaAttribute() : this(3, 3) { }
-        public TextAreaAttribute(int minLines, int maxLines) { this.minLines = minLines; this.maxLines = maxLines; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class SpaceAttribute : Attribute
-    {
-        public readonly float height;
-        public SpaceAttribute(float height = 8f) => this.height = height;
-    }
-
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class DisallowMultipleComponent : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class CreateAssetMenuAttribute : Attribute
     {
         public string menuName { get; set; }
-        public string fileName { get; set; }
-        public int order { get; set; }
     }
 
     // Honoured by AddComponent: the named components are added first when missing.
@@ -125,14 +87,11 @@ namespace UnityEngine
     public sealed class Sprite : Object
     {
         public Sprite(string name) => this.name = name;
-
-        public static Sprite Create(string name) => new Sprite(name);
     }
 
     public class Material : Object
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public Material(Shader shader) => name = shader?.name ?? "Material";
 
@@ -143,28 +102,18 @@ namespace UnityEngine
             {
                 colors[c.Key] = c.Value;
             }
-            foreach (KeyValuePair<string, float> f in source.floats)
-            {
-                floats[f.Key] = f.Value;
-            }
         }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         // A colour never set reads as white, the default tint of Unity's shaders.
         public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : Color.white;
         public void SetColor(string name, Color value) => colors[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float f) ? f : 0f;
-        public void SetFloat(string name, float value) => floats[name] = value;
-        public bool HasProperty(string name) => colors.ContainsKey(name) || floats.ContainsKey(name);
     }
 
     public class Renderer : Component
     {
         [SerializeField] Material shared;
         [NonSerialized] bool ownMaterial;
-
-        public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get => shared; set { shared = value; ownMaterial = false; } }
 
         // As in Unity, the first read gives this renderer its own copy of the material.
         public Material material
@@ -200,30 +149,16 @@ namespace UnityEngine
 
     public class TextMesh : Component
     {
-        public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
-        public int fontSize { get; set; }
     }
 
     public class Camera : Behaviour
     {
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public float orthographicSize { get; set; } = 5f;
-        public float fieldOfView { get; set; } = 60f;
-
-        public static Camera main => FindObjectOfType<Camera>();
     }
 
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
-    }
-
-    public sealed class Canvas : Behaviour
-    {
-        public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
     }
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
     {
         [NonSerialized] internal bool awake, enabledSent, started;
 
-        public static void print(object message) => Debug.Log(message);
-
         // Becoming part of an active scene object: Awake once, then OnEnable when enabled.
         internal void Wake()
         {
@@ -73,7 +71,6 @@ namespace UnityEngine
 
         public void CancelInvoke() => Timers(null).ForEach(t => t.cancelled = true);
         public void CancelInvoke(string methodName) => Timers(methodName).ForEach(t => t.cancelled = true);
-        public bool IsInvoking() => Timers(null).Count > 0;
         public bool IsInvoking(string methodName) => Timers(methodName).Count > 0;
 
         List<EngineLoop.Timer> Timers(string method) =>
@@ -106,15 +103,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) => Routines().Where(c => c.method == methodName).ToList().ForEach(c => c.done = true);
-        public void StopCoroutine(IEnumerator routine) => Routines().Where(c => c.routine == routine).ToList().ForEach(c => c.done = true);
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-            }
-        }
 
         public void StopAllCoroutines() => Routines().ToList().ForEach(c => c.done = true);
 
@@ -131,13 +119,12 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal string method;
         internal bool done;
-        Coroutine waiter;
         object wait;
         float resumeAt;
         int lastFrame = -1;
 
         // Whether the awaited thing is over: null or a number waits one frame, WaitForSeconds
-        // scaled time, WaitForEndOfFrame the end-of-frame pass, a coroutine its end.
+        // scaled time, WaitForEndOfFrame the end-of-frame pass.
         internal bool Ready(bool endOfFrame)
         {
             if (done)
@@ -155,7 +142,6 @@ namespace UnityEngine
             return wait switch
             {
                 WaitForSeconds _ => Time.time >= resumeAt,
-                Coroutine c => c.done,
                 _ => true,
             };
         }
@@ -177,19 +163,6 @@ namespace UnityEngine
             {
                 resumeAt = Time.time + w.seconds;
             }
-            else if (wait is IEnumerator nested)
-            {
-                wait = owner.Begin(nested, null);
-            }
-            if (wait is Coroutine inner)
-            {
-                inner.waiter = this;
-            }
-            // A coroutine waiting for this one goes on as soon as it ends.
-            if (done && waiter != null && !waiter.done && waiter.wait == this)
-            {
-                waiter.Step();
-            }
         }
     }
 
@@ -202,51 +175,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
-    }
-
-    // Waits while keepWaiting is true; being an IEnumerator, it runs as a nested coroutine.
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate) => this.predicate = predicate;
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate) => this.predicate = predicate;
-        public override bool keepWaiting => predicate();
-    }
-
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float seconds;
-        float until = -1f;
-
-        public WaitForSecondsRealtime(float time) => seconds = time;
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (until < 0f)
-                {
-                    until = Time.unscaledTime + seconds;
-                }
-                return Time.unscaledTime < until;
-            }
-        }
     }
 
     // Finds and calls Unity messages by name: private ones too, the most derived declaration wins.

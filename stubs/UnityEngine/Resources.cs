@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Text;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
@@ -20,23 +19,19 @@ namespace UnityEngine
         public static string RootPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type systemTypeInstance) => Serializer.Load(path, systemTypeInstance);
     }
 
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) => this.text = text;
 
         public string text { get; }
-        public byte[] bytes => Encoding.UTF8.GetBytes(text);
         public override string ToString() => text;
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
         public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
     }
 
@@ -57,7 +52,7 @@ namespace UnityEngine
             PropertyNameCaseInsensitive = true,
             ReadCommentHandling = JsonCommentHandling.Skip,
             AllowTrailingCommas = true,
-            Converters = { new JsonStringEnumConverter(), new AssetConverter() },
+            Converters = { new JsonStringEnumConverter() },
         };
 
         internal static void ClearCache() => cache.Clear();
@@ -79,17 +74,9 @@ namespace UnityEngine
         static Object LoadFile(string path, Type type)
         {
             string file = Path.Combine(Resources.RootPath, path), name = Path.GetFileName(path);
-            if (typeof(Component).IsAssignableFrom(type))
-            {
-                return (Load(path, typeof(GameObject)) as GameObject)?.GetComponent(type);
-            }
             if (type == typeof(GameObject))
             {
                 return BuildPrefab(file + ".json", name);
-            }
-            if (type == typeof(Sprite))
-            {
-                return new Sprite(name);
             }
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
@@ -132,28 +119,6 @@ namespace UnityEngine
                         break;
                     }
                 }
-            }
-        }
-
-        // An asset field in JSON is written as its Resources path (a sprite as its name).
-        sealed class AssetConverter : JsonConverterFactory
-        {
-            public override bool CanConvert(Type t) => typeof(Object).IsAssignableFrom(t);
-            public override JsonConverter CreateConverter(Type t, JsonSerializerOptions o) => (JsonConverter)Activator.CreateInstance(typeof(ByPath<>).MakeGenericType(t));
-
-            sealed class ByPath<T> : JsonConverter<T> where T : Object
-            {
-                public override T Read(ref Utf8JsonReader r, Type t, JsonSerializerOptions o)
-                {
-                    if (r.TokenType == JsonTokenType.String)
-                    {
-                        return (T)Load(r.GetString(), t);
-                    }
-                    r.Skip();
-                    return null;
-                }
-
-                public override void Write(Utf8JsonWriter w, T v, JsonSerializerOptions o) => w.WriteStringValue(v?.name);
             }
         }
 
@@ -346,24 +311,14 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original)
         {
             if (!original)
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null)
-            {
-                Object copy = original is Material m ? new Material(m) : (Object)New(original.GetType());
-                if (!(original is Material))
-                {
-                    CopyFields(original, copy, map);
-                }
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject src = (GameObject)original;
             building++;
             GameObject go;
             try
@@ -382,15 +337,6 @@ namespace UnityEngine
                 }
             }
             go.name = src.name + "(Clone)";
-            if (parent != null)
-            {
-                go.tr.SetParent(parent, worldPositionStays);
-            }
-            if (position.HasValue)
-            {
-                go.tr.position = position.Value;
-                go.tr.rotation = rotation.Value;
-            }
             IntoScene(go);
             EngineLoop.Propagate(go, false);
             return map[original];

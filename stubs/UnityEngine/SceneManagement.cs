@@ -5,15 +5,13 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         internal Scene(string name) => this.name = name;
 
         public string name { get; }
-        public bool isLoaded => !string.IsNullOrEmpty(name);
-        public bool IsValid() => isLoaded;
 
         // Objects kept by DontDestroyOnLoad belong to no loaded scene.
         public GameObject[] GetRootGameObjects() => EngineLoop.RootObjects.Where(g => !g.dontDestroy).ToArray();

@@ -34,7 +34,6 @@ namespace UnityEngine
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public Transform root => parentT == null ? this : parentT.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
@@ -59,32 +58,6 @@ namespace UnityEngine
             }
             EngineLoop.Propagate(go, was);
         }
-
-        // A child by name, or a path of names such as "a/b"; inactive children are found too.
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                t = t?.children.FirstOrDefault(c => c.name == part);
-            }
-            return t;
-        }
-
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentT != null)
-            {
-                parentT.children.Remove(this);
-                parentT.children.Insert(Math.Clamp(index, 0, parentT.children.Count), this);
-            }
-        }
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public bool IsChildOf(Transform p) => this == p || (parentT != null && parentT.IsChildOf(p));
     }
 
     // The anchored position is the local position (anchors and pivot at the parent's centre);
