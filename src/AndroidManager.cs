@@ -28,8 +28,8 @@ public class AndroidManager : MonoSingletonBase<AndroidManager>
     }
     public void ShowAds(AdType adsType,Action<bool,bool> adsCB)
     {
-        // Only the latest callback is kept. If the Java call throws, the error is only logged and
-        // the callback is never invoked from here.
+        // Only the latest callback is kept. If the Java call throws, the error is logged and the
+        // callback is told the ad failed to load.
         adsAction = adsCB;
         try
         {      
@@ -38,6 +38,7 @@ public class AndroidManager : MonoSingletonBase<AndroidManager>
         catch (Exception e)
         {
             Debug.LogError(e.Message);
+            adsCB?.Invoke(false, true);
         }
     }
     public void ShowBanner(AdType adsType, PanelType panelType)

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Telretor;
 using Telretor.Application.Managers;
@@ -13,16 +14,15 @@ public class CarData : ICSVData<CarData>
 		InitData("CarData");
 	}
 	/// <summary>
-	/// float.Parse uses the current culture, so the decimal separator in these cells must match the
-	/// device's settings or the value fails to parse or is misread.
+	/// The cells are read with the invariant culture, so a '.' is the decimal point on any device.
 	/// </summary>
 	public float getSpeed(int id)
 	{
-		return float.Parse(GetProperty("speed",id));
+		return float.Parse(GetProperty("speed",id), CultureInfo.InvariantCulture);
 	}
 	public float getControl(int id)
 	{
-		return float.Parse(GetProperty("control",id));
+		return float.Parse(GetProperty("control",id), CultureInfo.InvariantCulture);
 	}
 	
 	/// <summary>
@@ -59,7 +59,7 @@ public class CarData : ICSVData<CarData>
     {
         // Gold amounts are parsed as decimal, which keeps large values exact. A cell that is not a
         // number throws FormatException.
-        return decimal.Parse(GetProperty("buy_gold", id));
+        return decimal.Parse(GetProperty("buy_gold", id), CultureInfo.InvariantCulture);
     }
     /// <summary>
     /// 购买增加的金币
@@ -98,7 +98,7 @@ public class CarData : ICSVData<CarData>
     /// </summary>
     public decimal GetOutPutGoldSecond(int id)
     {
-        return decimal.Parse(GetProperty("output_gold_second", id));
+        return decimal.Parse(GetProperty("output_gold_second", id), CultureInfo.InvariantCulture);
     }
     /// <summary>
     /// 融合给的经验
@@ -122,7 +122,7 @@ public class CarData : ICSVData<CarData>
     /// <returns></returns>
     public decimal GetOutputGold(int id)
     {
-        return decimal.Parse(GetProperty("output_gold", id));
+        return decimal.Parse(GetProperty("output_gold", id), CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -131,7 +131,7 @@ public class CarData : ICSVData<CarData>
     /// <param name="id"></param>
     /// <returns></returns>
     public decimal GetOutputGoldSecond(int id) {
-        return decimal.Parse(GetProperty("output_gold_second", id));
+        return decimal.Parse(GetProperty("output_gold_second", id), CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -141,6 +141,6 @@ public class CarData : ICSVData<CarData>
     /// <returns></returns>
     public decimal GetSellGold(int id)
     {
-        return decimal.Parse(GetProperty("sell_gold", id));
+        return decimal.Parse(GetProperty("sell_gold", id), CultureInfo.InvariantCulture);
     }
 }

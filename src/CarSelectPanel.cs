@@ -129,9 +129,9 @@ public class CarSelectPanel : BasePanel {
         // 以 滚动容器为中心 设置首尾部分空余的的偏移
         RectTransform transform = carItemContainer.GetComponent<RectTransform> ();
         Vector2 sizeDelta = transform.sizeDelta;
-        // Width = (n-1)*300 + 600. Scrolling by (width - 720) = 300*(n-1) - 120 is what
+        // Width = (n-1)*300 + 720. Scrolling by (width - 720) = 300*(n-1) is what
         // SetShowCarByIndex divides by.
-        transform.sizeDelta = new Vector2((carCount-1)*itemLen+2*itemLen,sizeDelta.y);
+        transform.sizeDelta = new Vector2((carCount-1)*itemLen+2*initX,sizeDelta.y);
     }
     
     /// <summary>
@@ -161,8 +161,7 @@ public class CarSelectPanel : BasePanel {
         float localPositionX = -itemLen* index;
         Vector2 maxSize = carItemContainer.GetComponent<RectTransform> ().sizeDelta;
         // Maps the item offset to the scroll's 0..1 range. Example: with 10 cars the denominator
-        // is 2580, so index 3 gives 900/2580 ≈ 0.35. The last index can give a value slightly
-        // above 1.
+        // is 2700, so index 3 gives 900/2700 ≈ 0.33 and the last index gives 1.
         float normalized = Mathf.Abs(localPositionX)/(maxSize.x - rectWidth);
         float curPos = carScrollRect.horizontalNormalizedPosition;
         // The tween runs on a local copy and writes it into the ScrollRect every frame; a tween

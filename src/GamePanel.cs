@@ -167,7 +167,7 @@ public class GamePanel : BasePanel
         if(tip.activeSelf)
             return;
         tip.SetActive(true);
-        finger.transform.position = new Vector3(-228f, -13, 0);
+        finger.transform.localPosition = new Vector3(-228f, -13, 0);
         fingerTwn = finger.transform.DOLocalMoveX(300, 1f).SetLoops(-1, LoopType.Yoyo);
     }
 

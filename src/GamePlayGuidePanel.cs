@@ -31,6 +31,7 @@ public class GamePlayGuidePanel : BasePanel
     int guideStep;
     int perfectGuideStep;
     private Tweener fingerTwn;
+    private Sequence loopSeq;
     public override void Init()
     {
         Instance = this;
@@ -48,7 +49,7 @@ public class GamePlayGuidePanel : BasePanel
         {
             case 1:
                 stepOne.SetActive(true);
-                finger.transform.position = new Vector3(-228f, -13, 0);
+                finger.transform.localPosition = new Vector3(-228f, -13, 0);
                 fingerTwn = finger.transform.DOLocalMoveX(300, 1f).SetLoops(-1, LoopType.Yoyo);
                 // Tweens here use unscaled time, so they animate even with Time.timeScale at 0.
                 fingerTwn.SetUpdate(true);
@@ -69,7 +70,8 @@ public class GamePlayGuidePanel : BasePanel
                 });
                 seq1.SetUpdate(true);
                 
-                Sequence seq2 = DOTween.Sequence();
+                loopSeq.Kill();
+                Sequence seq2 = loopSeq = DOTween.Sequence();
                 seq2.Append(finger2.transform.DOScale(new Vector3(1f,1f,1f),1f));
                 seq2.Join(finger2.transform.DOMoveY(-40,1f));
                 // One loop lasts 2 s. The circle hides as the finger starts scaling and moving,
@@ -89,6 +91,7 @@ public class GamePlayGuidePanel : BasePanel
             case 3:
                 if (stepTwo.activeSelf)
                 {
+                    loopSeq.Kill();
                     stepTwo.SetActive(false);
                 }
                 stepThree.SetActive(true);
@@ -126,7 +129,8 @@ public class GamePlayGuidePanel : BasePanel
                 });
                 seq1.SetUpdate(true);
                 
-                Sequence seq2 = DOTween.Sequence();
+                loopSeq.Kill();
+                Sequence seq2 = loopSeq = DOTween.Sequence();
                 seq2.Append(finger3.transform.DOScale(new Vector3(1f,1f,1f),1f));
                 seq2.Join(finger3.transform.DOMoveY(-40,1f));
                 seq2.InsertCallback(0,()=>
@@ -142,6 +146,7 @@ public class GamePlayGuidePanel : BasePanel
                 seq2.SetUpdate(true);
                 break;
             case 2:
+                loopSeq.Kill();
                 if(stepFive.activeSelf)
                     stepFive.SetActive(false);
                 stepThree.SetActive(true);
@@ -153,8 +158,8 @@ public class GamePlayGuidePanel : BasePanel
     }
 
     /// <summary>
-    /// Hides the object of the last step shown in each active mode. Only step 1 of the play guide
-    /// has its tween killed here.
+    /// Hides the object of the last step shown in each active mode, and kills the looping finger
+    /// tween of a step that has one.
     /// </summary>
     public void CloseGuide()
     {
@@ -168,6 +173,7 @@ public class GamePlayGuidePanel : BasePanel
                     stepOne.SetActive(false);
                     break;
                 case 2:
+                    loopSeq.Kill();
                     stepTwo.SetActive(false);
                     break;
                 case 3:
@@ -183,6 +189,7 @@ public class GamePlayGuidePanel : BasePanel
             switch (perfectGuideStep)
             {
                 case 1:
+                    loopSeq.Kill();
                     stepFive.SetActive(false);
                     break;
                 case 2:

@@ -364,6 +364,12 @@ public class RaceTests
         };
         Assert.Equal(set, look);
         if (getFade >= 0) Assert.Equal(getFade, b.GetFade());
+        if (c is CanvasGroup)
+        {
+            go.AddComponent<Image>();
+            b.SetFade(0.25);
+            Assert.Equal(0.25f, b.GetFade());
+        }
         if (c is Image || c is SpriteRenderer || c is TE.Text || c is TE.Camera) Assert.Equal(set, b.GetColor());
         if (c is TE.Camera cam) Assert.Same(go.GetComponent<UnityEngine.Camera>(), cam.GetCamera());
         b.SetPosition(1, 2, 3);
@@ -390,6 +396,7 @@ public class RaceTests
         b.buttonSprites.onPointerEnter = new Sprite("enter");
         b.buttonSprites.onPointerClick = new Sprite("click");
         b.buttonSprites.onDisabled = new Sprite("off");
+        b.buttonSprites.onEnabled = new Sprite("on");
         b.buttonScale.onPointerDown = new TE.Button.ButtonScaleParameter { scale = 0.8, time = 0.1 };
         b.buttonScale.onPointerUp = new TE.Button.ButtonScaleParameter { scale = 1, time = 0.1 };
         int downs = 0, ups = 0, clicks = 0, moves = 0, events = 0;
@@ -437,5 +444,18 @@ public class RaceTests
         b.OnPointerClick(e);
         Assert.Equal("off", img.sprite.name);
         Assert.Equal((1, 3), (downs, events));
+
+        // Disabled mid-press, then released and enabled again: content, colour and sprite go back.
+        b.EnableInteractions();
+        b.buttonSprites.onPointerUp = null;
+        b.OnPointerDown(e);
+        b.DisableInteractions();
+        b.OnPointerUp(e);
+        Assert.Equal((Vector3.zero, Color.white), (content.localPosition, img.color));
+        b.EnableInteractions();
+        Assert.Equal("on", img.sprite.name);
+        b.OnPointerDown(e);
+        b.OnPointerUp(e);
+        Assert.Equal(("on", Vector3.zero), (img.sprite.name, content.localPosition));
     }
 }

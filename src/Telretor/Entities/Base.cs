@@ -125,6 +125,12 @@ namespace Telretor.Entities
         /// </summary>
         public virtual float GetFade()
         {
+            // A CanvasGroup is read first, as SetFade writes it first.
+            if (GetComponent<CanvasGroup>())
+            {
+                return GetFade(GetComponent<CanvasGroup>());
+            }
+
             if (GetComponent<SpriteRenderer>())
             {
                 return GetFade(GetComponent<SpriteRenderer>());
@@ -138,13 +144,6 @@ namespace Telretor.Entities
             if (GetComponent<MeshRenderer>())
             {
                 return GetFade(GetComponent<MeshRenderer>());
-            }
-
-            // A sprite, image or mesh on the same object is checked before the CanvasGroup, even
-            // though SetFade writes the CanvasGroup first.
-            if (GetComponent<CanvasGroup>())
-            {
-                return GetFade(GetComponent<CanvasGroup>());
             }
 
             if (GetComponent<Text>())
@@ -268,7 +267,7 @@ namespace Telretor.Entities
             }
             else
             {
-                return GetComponent<RectTransform>().anchoredPosition;
+                return GetComponent<RectTransform>().anchoredPosition3D;
             }
         }
 

@@ -87,21 +87,26 @@ namespace Telretor.Entities
 
         public void SetSprite(Sprite sprite)
         {
-            // Also stores the sprite as the enabled one, so any sprite set here becomes what exit
-            // and up return to.
-            buttonSprites.onEnabled = sprite;
+            // Shows the sprite only; exit and up return to onEnabled.
             GetComponent<Node>().SetSprite(sprite);
         }
 
         /// <summary>
-        /// Losing focus can drop a pointer-up, so colour and scale are reset right away to avoid a
-        /// stuck pressed look.
+        /// Losing focus can drop a pointer-up, so the press ends and colour, scale and content are
+        /// reset right away to avoid a stuck pressed look.
         /// </summary>
         private void OnApplicationFocus(bool focus)
         {
             if (!focus)
             {
+                active = false;
+                if (isContentMoved)
+                {
+                    MoveContent(-contentOffset);
+                    isContentMoved = false;
+                }
                 targetGraphic?.CrossFadeColor(normalColor, 0.0f, false, true);
+                StopTween("button.animation");
                 SetScale(1.0f);
             }
         }
@@ -165,6 +170,13 @@ namespace Telretor.Entities
 
             if (!interactable)
             {
+                // A button disabled mid-press still lets go of its pressed colour and content.
+                targetGraphic?.CrossFadeColor(normalColor, fadeDuration, false, true);
+                if (isContentMoved)
+                {
+                    MoveContent(-contentOffset);
+                    isContentMoved = false;
+                }
                 return;
             }
             targetGraphic?.CrossFadeColor(normalColor, fadeDuration, false, true);
