@@ -18,17 +18,17 @@ public class AdManager : MonoSingletonBase<AdManager>
         {
             if (callback != null)
             {
-                MonoSingletonBase<MissionCheckMgr>.Instance.CheckMission(MissionType.AD, 1);
+                MissionCheckMgr.Instance.CheckMission(MissionType.AD, 1);
                 callback(true,false);
             }
             return;
         }
-        MonoSingletonBase<AndroidManager>.Instance.ShowAds(adType, callback);
+        AndroidManager.Instance.ShowAds(adType, callback);
     }
 
     public void SendPointType(AdPointType pointType)
     {
-        MonoSingletonBase<AndroidManager>.Instance.SendPointType(pointType);
+        AndroidManager.Instance.SendPointType(pointType);
     }
 
 }

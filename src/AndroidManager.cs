@@ -56,7 +56,7 @@ public class AndroidManager : MonoSingletonBase<AndroidManager>
         // repeated result calls it again.
         if (result.CompareTo("Success") == 0)
         {
-            MonoSingletonBase<MissionCheckMgr>.Instance.CheckMission(MissionType.AD, 1);
+            MissionCheckMgr.Instance.CheckMission(MissionType.AD, 1);
             if (adsAction != null)
             {
                 adsAction(true,false);

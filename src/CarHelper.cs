@@ -5,14 +5,14 @@ public class CarHelper : SingletonBase<CarHelper>
 {
     public decimal GetCarEarn(int carId)
     {
-        return SingletonBase<CarData>.Instance.GetOutputGoldSecond(carId);
+        return CarData.Instance.GetOutputGoldSecond(carId);
     }
 
     // Coins per second of every car on the board, without bonuses.
     public decimal GetCarEarnPerSecond()
     {
         decimal earn = 0;
-        foreach (int carId in SingletonBase<PlayerData>.Instance.SeatList)
+        foreach (int carId in PlayerData.Instance.SeatList)
         {
             if (carId != 0)
             {
@@ -29,15 +29,15 @@ public class CarHelper : SingletonBase<CarHelper>
     /// </summary>
     public decimal GetCarEarnSpeed()
     {
-        PlayerData data = SingletonBase<PlayerData>.Instance;
+        PlayerData data = PlayerData.Instance;
         return GetCarEarnPerSecond() * (decimal)(1 + data.ShopEarnCoinPercent + data.TurnEarnCoinPercent + data.EarnCoinSpeed);
     }
 
     // Free seats on the board at the player's level; 0 means the garage is full.
     public int GetNoHaveCarsLength()
     {
-        List<int> seatList = SingletonBase<PlayerData>.Instance.SeatList;
-        int seatCount = PositionData.Instance.GetSeatCount(SingletonBase<PlayerData>.Instance.PlayerLevel);
+        List<int> seatList = PlayerData.Instance.SeatList;
+        int seatCount = PositionData.Instance.GetSeatCount(PlayerData.Instance.PlayerLevel);
         int free = 0;
         for (int i = 0; i < seatCount; i++)
         {

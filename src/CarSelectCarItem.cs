@@ -22,7 +22,7 @@ public class CarSelectCarItem : MonoBehaviour
 
     public void RefreshData()
     {
-        lockGO.SetActive(carId > SingletonBase<PlayerData>.Instance.MaxCarId);
+        lockGO.SetActive(carId > PlayerData.Instance.MaxCarId);
     }
 
     public void SetSelect(bool select)

@@ -25,8 +25,8 @@ public class CarSelectCharactorItem : MonoBehaviour
 
     public void RefreshData()
     {
-        lockGO.SetActive(SingletonBase<PlayerData>.Instance.CharactorList[charactorId - 1] == 0);
-        useGO.SetActive(charactorId == SingletonBase<PlayerData>.Instance.CurCharactorId);
+        lockGO.SetActive(PlayerData.Instance.CharactorList[charactorId - 1] == 0);
+        useGO.SetActive(charactorId == PlayerData.Instance.CurCharactorId);
         redPoint.SetActive(CheskShowRedPoint());
     }
 
@@ -41,15 +41,15 @@ public class CarSelectCharactorItem : MonoBehaviour
     /// </summary>
     public bool CheskShowRedPoint()
     {
-        if (SingletonBase<PlayerData>.Instance.CharactorList[charactorId - 1] != 0)
+        if (PlayerData.Instance.CharactorList[charactorId - 1] != 0)
             return false;
-        decimal num = SingletonBase<RoleData>.Instance.GetNum(charactorId);
-        switch (SingletonBase<RoleData>.Instance.GetType(charactorId))
+        decimal num = RoleData.Instance.GetNum(charactorId);
+        switch (RoleData.Instance.GetType(charactorId))
         {
             case "1":
-                return num <= SingletonBase<PlayerData>.Instance.Coin;
+                return num <= PlayerData.Instance.Coin;
             case "2":
-                return num <= SingletonBase<PlayerData>.Instance.Jewel;
+                return num <= PlayerData.Instance.Jewel;
         }
         return false;
     }

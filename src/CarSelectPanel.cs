@@ -80,12 +80,12 @@ public class CarSelectPanel : BasePanel {
         base.Init();
         // Any change in coins or gems re-checks the red point, because an item may have just
         // become affordable.
-        SingletonBase<PlayerData>.Instance.CoinChange += CoinChange;
-        SingletonBase<PlayerData>.Instance.JewelChange += JewelChange;
+        PlayerData.Instance.CoinChange += CoinChange;
+        PlayerData.Instance.JewelChange += JewelChange;
         uiPool = PoolManager.Pools["UIPool"];
         // Player info is loaded before the lists are built, because item count, ownership and
         // current ids all come from it.
-        SingletonBase<PlayerData>.Instance.GetPlayerInfo();
+        PlayerData.Instance.GetPlayerInfo();
         InitCar();
         InitCharactor();
         // The detail views come after the lists exist, because they loop over carItemList and
@@ -104,9 +104,9 @@ public class CarSelectPanel : BasePanel {
         adCount = 0;
         
         // Ids are 1-based and list indices are 0-based, so id 3 centres the item at index 2.
-        int curGameCarId=SingletonBase<PlayerData>.Instance.CurGameCarId;
+        int curGameCarId=PlayerData.Instance.CurGameCarId;
         SetShowCarByIndex(curGameCarId-1);
-        int curCharactorId = SingletonBase<PlayerData>.Instance.CurCharactorId;
+        int curCharactorId = PlayerData.Instance.CurCharactorId;
         SetShowCharactorByIndex(curCharactorId-1);
     }
 
@@ -114,7 +114,7 @@ public class CarSelectPanel : BasePanel {
     /// 初始化车辆列表
     /// </summary>
     private void InitCar() {
-        int carCount = SingletonBase<CarData>.Instance.GetDataRow();
+        int carCount = CarData.Instance.GetDataRow();
         for (int i = 1; i <= carCount; i++) {
             Transform carTransform = uiPool.Spawn("CarSelectCarItem");
             carTransform.SetParent(carItemContainer);
@@ -183,17 +183,17 @@ public class CarSelectPanel : BasePanel {
     /// </summary>
     public void SetShowCarInfo() {
         carLvTxt.text = "lv" + curShowCarId;
-        string str = SingletonBase<LanguageData>.Instance.GetText("CarOperate")+"%";
+        string str = LanguageData.Instance.GetText("CarOperate")+"%";
         // Handling is shown as 5% per car id, so car 4 reads 20%. The "%" is added after the
         // format template.
         carControlTxt.text = string.Format(str,curShowCarId*5);
         
-        string carName = SingletonBase<CarData>.Instance.GetName(curShowCarId.ToString());
-        string text = SingletonBase<LanguageData>.Instance.GetText(carName);
+        string carName = CarData.Instance.GetName(curShowCarId.ToString());
+        string text = LanguageData.Instance.GetText(carName);
         carNameTxt.text = text;
         
         // The in-use car id is read again here because SelectCarOnClick may have just changed it.
-        curCarId = SingletonBase<PlayerData>.Instance.CurGameCarId;
+        curCarId = PlayerData.Instance.CurGameCarId;
         bool isShowCurCarUse = curShowCarId == curCarId;
         curCarUseTipsGO.SetActive(isShowCurCarUse);     // 切换当前车辆标志的显示隐藏
         
@@ -218,7 +218,7 @@ public class CarSelectPanel : BasePanel {
     private void InitCharactor() {
         // One item is built per entry of CharactorList, so character ids run 1..Length and match
         // array index + 1.
-        int charactorCount = SingletonBase<PlayerData>.Instance.CharactorList.Length;
+        int charactorCount = PlayerData.Instance.CharactorList.Length;
         for (int i = 1; i <= charactorCount; i++) {
             Transform charactorTransform = uiPool.Spawn("CarSelectCharactorItem");
             charactorTransform.SetParent(charactorItemContainer);
@@ -276,37 +276,37 @@ public class CarSelectPanel : BasePanel {
     /// 设置英雄展示显示 信息
     /// </summary>
     public void SetShowCharactorInfo() {
-        int[] charactorList = SingletonBase<PlayerData>.Instance.CharactorList;
+        int[] charactorList = PlayerData.Instance.CharactorList;
         // curShowCharactorId holds the character in use, and curSelectCharactorId holds the
         // highlighted one.
-        curShowCharactorId = SingletonBase<PlayerData>.Instance.CurCharactorId;
+        curShowCharactorId = PlayerData.Instance.CurCharactorId;
         bool isShowCurCarUse = curSelectCharactorId == curShowCharactorId;
         // 0 in CharactorList means the character is locked; any other value means it is owned.
         if (charactorList[curSelectCharactorId-1] == 0) {
             charactorBuyBtn.SetActive(true);
             charactorSelectBtn.SetActive(false);
             charactorUseBtn.SetActive(false);
-            unlockTxt.text = SingletonBase<LanguageData>.Instance.GetText(SingletonBase<RoleData>.Instance.GetDesc(curSelectCharactorId));
+            unlockTxt.text = LanguageData.Instance.GetText(RoleData.Instance.GetDesc(curSelectCharactorId));
 
-            string type = SingletonBase<RoleData>.Instance.GetType(curSelectCharactorId);
+            string type = RoleData.Instance.GetType(curSelectCharactorId);
             // Unlock type from RoleData: "1" coins, "2" gems, "3" rewarded video, "4" sign-in,
             // which hides the buy button.
             switch (type) {
                 case "1":
                     btnIcon.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "money");
-                    btnText.text = Util.Format(SingletonBase<RoleData>.Instance.GetNum(curSelectCharactorId));
+                    btnText.text = Util.Format(RoleData.Instance.GetNum(curSelectCharactorId));
                     break;
                 case "2":
                     btnIcon.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "jewel");
-                    btnText.text = Util.Format(SingletonBase<RoleData>.Instance.GetNum(curSelectCharactorId));
+                    btnText.text = Util.Format(RoleData.Instance.GetNum(curSelectCharactorId));
                     break;
                 case "3":
                     btnIcon.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "video");
-                    btnText.text = SingletonBase<LanguageData>.Instance.GetText("Video");
+                    btnText.text = LanguageData.Instance.GetText("Video");
                     break;
                 case "4":
                     btnIcon.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, "icon_sign");
-                    btnText.text = SingletonBase<LanguageData>.Instance.GetText("SignUnlock");
+                    btnText.text = LanguageData.Instance.GetText("SignUnlock");
                     charactorBuyBtn.SetActive(false);
                     break;
             };
@@ -322,7 +322,7 @@ public class CarSelectPanel : BasePanel {
             // For an owned character the "curUse" label only shows when the highlighted character
             // is the one in use.
             unlockTxt.transform.gameObject.SetActive(isShowCurCarUse);
-            unlockTxt.text = SingletonBase<LanguageData>.Instance.GetText("curUse");
+            unlockTxt.text = LanguageData.Instance.GetText("curUse");
         }
         for (int i = 0; i < charactorItemList.Count; i++) {
             charactorItemList[i].RefreshData();
@@ -371,12 +371,12 @@ public class CarSelectPanel : BasePanel {
     public void SelectCarOnClick() {
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
         // Cars with ids above MaxCarId are locked and cannot become the car in use.
-        if (curShowCarId > SingletonBase<PlayerData>.Instance.MaxCarId) {
-            TipsPanel.Instance.ShowTips(SingletonBase<LanguageData>.Instance.GetText("BikeLock"));
+        if (curShowCarId > PlayerData.Instance.MaxCarId) {
+            TipsPanel.Instance.ShowTips(LanguageData.Instance.GetText("BikeLock"));
             return;
         }
 
-        SingletonBase<PlayerData>.Instance.CurGameCarId = curShowCarId;
+        PlayerData.Instance.CurGameCarId = curShowCarId;
         SetShowCarInfo();
         
     }
@@ -402,7 +402,7 @@ public class CarSelectPanel : BasePanel {
 
     public void SelectCharactorOnClick() {
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
-        SingletonBase<PlayerData>.Instance.CurCharactorId = curSelectCharactorId;
+        PlayerData.Instance.CurCharactorId = curSelectCharactorId;
         // The list index is id - 1, matching how items were built.
         charactorItemList[curSelectCharactorId - 1].SetShow();
         SetShowCharactorInfo();
@@ -410,37 +410,37 @@ public class CarSelectPanel : BasePanel {
 
     public void BuyCharactorOnclick() {
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
-        string type = SingletonBase<RoleData>.Instance.GetType(curSelectCharactorId);
-        int[] charactorList = SingletonBase<PlayerData>.Instance.CharactorList;
+        string type = RoleData.Instance.GetType(curSelectCharactorId);
+        int[] charactorList = PlayerData.Instance.CharactorList;
         
         switch (type) {
             case "1":
-                decimal coin = SingletonBase<RoleData>.Instance.GetNum(curSelectCharactorId);
-                if (SingletonBase<PlayerData>.Instance.Coin >= coin) {
-                    SingletonBase<PlayerData>.Instance.Coin -= coin;
+                decimal coin = RoleData.Instance.GetNum(curSelectCharactorId);
+                if (PlayerData.Instance.Coin >= coin) {
+                    PlayerData.Instance.Coin -= coin;
                     charactorList[curSelectCharactorId - 1] = 1;
                     // The changed array is assigned back to the property so PlayerData records the
                     // new unlock.
-                    SingletonBase<PlayerData>.Instance.CharactorList = charactorList;
+                    PlayerData.Instance.CharactorList = charactorList;
                     SetShowCharactorInfo();
                     CollectInfoEvent.SendEvent(CollectEventType.RoleUnlock, "RoleId", curSelectCharactorId.ToString());
                 }
                 else {
-                    TipsPanel.Instance.ShowTips(SingletonBase<LanguageData>.Instance.GetText("coinEnough"));
+                    TipsPanel.Instance.ShowTips(LanguageData.Instance.GetText("coinEnough"));
                 }
                 break;
             case "2":
-                decimal jewel = SingletonBase<RoleData>.Instance.GetNum(curSelectCharactorId);
-                if (SingletonBase<PlayerData>.Instance.Jewel >= jewel) {
+                decimal jewel = RoleData.Instance.GetNum(curSelectCharactorId);
+                if (PlayerData.Instance.Jewel >= jewel) {
                     // The gem price is a decimal and is cut to an int when it is taken off.
-                    SingletonBase<PlayerData>.Instance.Jewel -= (int)jewel;
+                    PlayerData.Instance.Jewel -= (int)jewel;
                     charactorList[curSelectCharactorId - 1] = 1;
-                    SingletonBase<PlayerData>.Instance.CharactorList = charactorList;
+                    PlayerData.Instance.CharactorList = charactorList;
                     SetShowCharactorInfo();
                     CollectInfoEvent.SendEvent(CollectEventType.RoleUnlock, "RoleId", curSelectCharactorId.ToString());
                 }
                 else {
-                    TipsPanel.Instance.ShowTips(SingletonBase<LanguageData>.Instance.GetText("DiamondUnEnoug"));
+                    TipsPanel.Instance.ShowTips(LanguageData.Instance.GetText("DiamondUnEnoug"));
                 }
                 break;
             case "3":
@@ -460,9 +460,9 @@ public class CarSelectPanel : BasePanel {
     /// </summary>
     private void VideoCallback(bool result,bool isLoadFail) {
         if (result) {
-            int[] charactorList = SingletonBase<PlayerData>.Instance.CharactorList;
+            int[] charactorList = PlayerData.Instance.CharactorList;
             charactorList[curSelectCharactorId - 1] = 1;
-            SingletonBase<PlayerData>.Instance.CharactorList = charactorList;
+            PlayerData.Instance.CharactorList = charactorList;
             SetShowCharactorInfo();
             CollectInfoEvent.SendEvent(CollectEventType.RoleUnlock, "RoleId", curSelectCharactorId.ToString());
         }

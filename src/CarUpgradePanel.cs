@@ -26,19 +26,19 @@ public class CarUpgradePanel : BasePanel
 
         adCount = 0;
         
-        carImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.CarAtlas,SingletonBase<PlayerData>.Instance.MaxCarId.ToString());
+        carImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.CarAtlas,PlayerData.Instance.MaxCarId.ToString());
         carImage.SetNativeSize();
-        nameText.text = SingletonBase<LanguageData>.Instance.GetText(SingletonBase<CarData>.Instance.GetName(SingletonBase<PlayerData>.Instance.MaxCarId.ToString()));
+        nameText.text = LanguageData.Instance.GetText(CarData.Instance.GetName(PlayerData.Instance.MaxCarId.ToString()));
         // 0.05 * id * 100, so car 8 gives 40. The "%" goes outside the format, unlike in
         // CarSelectPanel.
-        float num = 0.05f * SingletonBase<PlayerData>.Instance.MaxCarId * 100;
-        descText.text = string.Format(SingletonBase<LanguageData>.Instance.GetText("CarOperate"),num.ToString("G7"))+"%";
+        float num = 0.05f * PlayerData.Instance.MaxCarId * 100;
+        descText.text = string.Format(LanguageData.Instance.GetText("CarOperate"),num.ToString("G7"))+"%";
         
-        CollectInfoEvent.SendEvent(CollectEventType.CarUnLock, "CarId", SingletonBase<PlayerData>.Instance.MaxCarId.ToString());
+        CollectInfoEvent.SendEvent(CollectEventType.CarUnLock, "CarId", PlayerData.Instance.MaxCarId.ToString());
 
         
         // The plain confirm button only shows for car ids up to 7.
-        sureBtn.SetActive(SingletonBase<PlayerData>.Instance.MaxCarId <= 7);
+        sureBtn.SetActive(PlayerData.Instance.MaxCarId <= 7);
         startBtn.SetActive(false);
         adBtn.SetActive(true);
     }
@@ -54,11 +54,11 @@ public class CarUpgradePanel : BasePanel
 
     private void VideoCallback(bool result, bool isLoadFail) {
         if (result) {
-            SingletonBase<PlayerData>.Instance.Jewel += 25;
+            PlayerData.Instance.Jewel += 25;
             CollectInfoEvent.SendEvent(CollectEventType.AD_UnLockNewCar);
             // Above car 7, a watched ad swaps the ad button for start game instead of closing the
             // panel.
-            if (SingletonBase<PlayerData>.Instance.MaxCarId > 7) {
+            if (PlayerData.Instance.MaxCarId > 7) {
                 adBtn.SetActive(false);
                 startBtn.SetActive(true);
             }

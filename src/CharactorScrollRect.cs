@@ -8,7 +8,7 @@ public class CharactorScrollRect : MonoBehaviour,IEndDragHandler
 {
     public void OnEndDrag(PointerEventData data) {
         CarSelectPanel.Instance.CharactoerScrollRectDragEnd();
-        if (!SingletonBase<PlayerData>.Instance.IsFinishCharacterGuide) {
+        if (!PlayerData.Instance.IsFinishCharacterGuide) {
             // Finishes the character tutorial if the player drags while the guide is at step 3.
             if (GuidePanel.Instance.charactorStep == 3) {
                 GuidePanel.Instance.FinishCharactorGuide();

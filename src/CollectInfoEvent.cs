@@ -11,6 +11,6 @@ public static class CollectInfoEvent
         {
             param[keyValuePairs[i]] = keyValuePairs[i + 1];
         }
-        MonoSingletonBase<AndroidManager>.Instance.SendEvent(eventType.ToString(), JsonSerializer.Serialize(param));
+        AndroidManager.Instance.SendEvent(eventType.ToString(), JsonSerializer.Serialize(param));
     }
 }

@@ -39,23 +39,23 @@ public class DistancePanel : BasePanel
         int distance = GamePanel.Instance.progress.distance;
         // A new record is saved before the text is built, so the "HighestRecord" text only shows
         // when there is no new record.
-        if (distance > SingletonBase<PlayerData>.Instance.MaxDistance) {
-            SingletonBase<PlayerData>.Instance.MaxDistance = distance;
+        if (distance > PlayerData.Instance.MaxDistance) {
+            PlayerData.Instance.MaxDistance = distance;
             AudioManager.Instance.PlaySound(SoundName.Celebrate);
             maxDistancePart.SetActive(false);
             newDistancePart.SetActive(true);
         }
         else {
-            maxDistanceText.text = string.Format(SingletonBase<LanguageData>.Instance.GetText("HighestRecord"),SingletonBase<PlayerData>.Instance.MaxDistance);
+            maxDistanceText.text = string.Format(LanguageData.Instance.GetText("HighestRecord"),PlayerData.Instance.MaxDistance);
             AudioManager.Instance.PlaySound(SoundName.Finish);
             maxDistancePart.SetActive(true);
             newDistancePart.SetActive(false);
         }
-        moveDistanceText.text = string.Format(SingletonBase<LanguageData>.Instance.GetText("Dis"), distance);
+        moveDistanceText.text = string.Format(LanguageData.Instance.GetText("Dis"), distance);
 
-        int id = SingletonBase<GameTimeData>.Instance.getIdByDistance(distance);
-        int rank = SingletonBase<GameTimeData>.Instance.getRank(id);
-        coinNum = SingletonBase<GameTimeData>.Instance.getNum(id);
+        int id = GameTimeData.Instance.getIdByDistance(distance);
+        int rank = GameTimeData.Instance.getRank(id);
+        coinNum = GameTimeData.Instance.getNum(id);
         rankText.text = rank+"%" ;
         // The multiplier label is hidden when the multiplier is 1 or less.
         coinNumText.transform.parent.gameObject.SetActive(coinNum > 1);
@@ -66,8 +66,8 @@ public class DistancePanel : BasePanel
         jewelCountText .text= jewelCount.ToString();
         // Base coins = coins picked up × car earn speed. The distance multiplier coinNum is
         // applied when the reward is claimed.
-        coinCount = GamePanel.Instance.progress.coinCount * SingletonBase<CarHelper>.Instance.GetCarEarnSpeed();
-        coinText.text = GamePanel.Instance.progress.coinCount+"x"+(Util.Format(SingletonBase<CarHelper>.Instance.GetCarEarnSpeed())+SingletonBase<LanguageData>.Instance.GetText("speedDesc"));
+        coinCount = GamePanel.Instance.progress.coinCount * CarHelper.Instance.GetCarEarnSpeed();
+        coinText.text = GamePanel.Instance.progress.coinCount+"x"+(Util.Format(CarHelper.Instance.GetCarEarnSpeed())+LanguageData.Instance.GetText("speedDesc"));
         getBtn.SetActive(false);
         // The claim button shows after 2 seconds.
         Invoke(nameof(ShowGetBtn),2f);
@@ -114,9 +114,9 @@ public class DistancePanel : BasePanel
         isClick = true;
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
         AnimationGetAward();
-        SingletonBase<PlayerData>.Instance.Jewel += jewelCount;
+        PlayerData.Instance.Jewel += jewelCount;
         // Normal claim: base coins × distance multiplier.
-        SingletonBase<PlayerData>.Instance.Coin += coinCount*(decimal)coinNum;
+        PlayerData.Instance.Coin += coinCount*(decimal)coinNum;
         CollectInfoEvent.SendEvent(CollectEventType.Ordinary);
     }
     
@@ -140,9 +140,9 @@ public class DistancePanel : BasePanel
     /// <param name="isLoadFail"></param>
     private void VideoCallBack(bool result, bool isLoadFail) {
         if (result) {
-            SingletonBase<PlayerData>.Instance.Jewel += jewelCount * 5;
+            PlayerData.Instance.Jewel += jewelCount * 5;
             // The ad reward is 5× both gems and multiplied coins.
-            SingletonBase<PlayerData>.Instance.Coin += coinCount*(decimal)coinNum * 5;
+            PlayerData.Instance.Coin += coinCount*(decimal)coinNum * 5;
             AnimationGetAward();
             CollectInfoEvent.SendEvent(CollectEventType.AD_DistanceFinish);
         }
@@ -153,10 +153,10 @@ public class DistancePanel : BasePanel
                 adCount++;
                 if (adCount > 1) {
                     isClick = true;
-                    SingletonBase<PlayerData>.Instance.Jewel += jewelCount;
+                    PlayerData.Instance.Jewel += jewelCount;
                     // Fallback after two failed loads pays gems and base coins only, without
                     // coinNum and without the ×5.
-                    SingletonBase<PlayerData>.Instance.Coin += coinCount;
+                    PlayerData.Instance.Coin += coinCount;
                     AnimationGetAward();
                 }
             }
@@ -180,9 +180,9 @@ public class DistancePanel : BasePanel
         sequence.PrependInterval(1f)
             .AppendCallback(() => {
                 SceneManager.LoadScene("MainScene");
-                SingletonBase<PlayerData>.Instance.TicketCount = 0;
-                SingletonBase<PlayerData>.Instance.TicketTS = 600;      // 回来设置十分钟后过期
-                SingletonBase<PlayerData>.Instance.OfflineTS = Util.DateTime2TimeStamp(System.DateTime.Now);      // 离线时间记录
+                PlayerData.Instance.TicketCount = 0;
+                PlayerData.Instance.TicketTS = 600;      // 回来设置十分钟后过期
+                PlayerData.Instance.OfflineTS = Util.DateTime2TimeStamp(System.DateTime.Now);      // 离线时间记录
             });
         AudioManager.Instance.PlaySound(SoundName.GetAward);
     }

@@ -13,10 +13,10 @@ public class EarnCoinSpeedPage : MonoBehaviour
     private bool isClick;
 
     public void Init() {
-        EarnCoinSpeedTimeChange(SingletonBase<PlayerData>.Instance.EarnCoinSpeedTime);
+        EarnCoinSpeedTimeChange(PlayerData.Instance.EarnCoinSpeedTime);
         // The display updates at once and then on every change; Init subscribes again each time it
         // is called.
-        SingletonBase<PlayerData>.Instance.EarnCoinSpeedTimeChange += EarnCoinSpeedTimeChange;
+        PlayerData.Instance.EarnCoinSpeedTimeChange += EarnCoinSpeedTimeChange;
         isClick = false;
     }
 
@@ -34,21 +34,21 @@ public class EarnCoinSpeedPage : MonoBehaviour
     /// 增加 金钱加速 小时
     /// </summary>
     private void GetReward(BuyType buyType) {
-        SingletonBase<PlayerData>.Instance.EarnCoinSpeed = 1f;
+        PlayerData.Instance.EarnCoinSpeed = 1f;
         // Each purchase adds 150 seconds on top of what is left, and resets the speed value to 1.
-        SingletonBase<PlayerData>.Instance.EarnCoinSpeedTime += 150f;
+        PlayerData.Instance.EarnCoinSpeedTime += 150f;
         CollectInfoEvent.SendEvent(CollectEventType.DoubleEarning, "BuyType", buyType.ToString());
     }
     
     public void JewelOnClick() {
         // Costs 10 gems. Without enough gems only a tip is shown.
-        if (SingletonBase<PlayerData>.Instance.Jewel >= 10) {
-            SingletonBase<PlayerData>.Instance.Jewel -= 10;
+        if (PlayerData.Instance.Jewel >= 10) {
+            PlayerData.Instance.Jewel -= 10;
             GetReward(BuyType.Jewel);
             CollectInfoEvent.SendEvent(CollectEventType.Profit_Y);
         }
         else {
-            TipsPanel.Instance.ShowTips(SingletonBase<LanguageData>.Instance.GetText("DiamondUnEnoug"));
+            TipsPanel.Instance.ShowTips(LanguageData.Instance.GetText("DiamondUnEnoug"));
         }
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
     }

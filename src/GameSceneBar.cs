@@ -34,7 +34,7 @@ public class GameSceneBar : MonoBehaviour
     
     private void OnEnable()
     {
-        SetData(SingletonBase<PlayerData>.Instance.GameScene);
+        SetData(PlayerData.Instance.GameScene);
     }
     
     /// <summary>
@@ -43,32 +43,32 @@ public class GameSceneBar : MonoBehaviour
     /// </summary>
     public void SetData(int showId)
     {
-        sceneCount = SingletonBase<PlayerData>.Instance.SceneFinishCountList.Count;
+        sceneCount = PlayerData.Instance.SceneFinishCountList.Count;
         showSceneId = showId;
-        titleImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas,SingletonBase<SceneData>.Instance.GetTitleImage(showSceneId)+"-2");
-        fontImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, SingletonBase<SceneData>.Instance.GetFontImage(showSceneId));
+        titleImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas,SceneData.Instance.GetTitleImage(showSceneId)+"-2");
+        fontImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, SceneData.Instance.GetFontImage(showSceneId));
         fontImage.SetNativeSize();
         float unLockTotal = 1;
         float unLockCount = 1;
-        var unlock = SingletonBase<SceneData>.Instance.GetUnlockCount(showSceneId);
+        var unlock = SceneData.Instance.GetUnlockCount(showSceneId);
         // The area is unlocked when its own finish count reaches its unlock count; the mask hides
         // it while locked.
-        var lockCount = SingletonBase<PlayerData>.Instance.SceneFinishCountList[showSceneId - 1];
+        var lockCount = PlayerData.Instance.SceneFinishCountList[showSceneId - 1];
         bgMask.SetActive(unlock>lockCount);
         fontImage.gameObject.SetActive(unlock <= lockCount);
         // Viewing an unlocked area also makes it the current GameScene, so browsing changes which
         // area a race uses.
         if(lockCount>=unlock)
         {
-            SingletonBase<PlayerData>.Instance.GameScene = showSceneId;
+            PlayerData.Instance.GameScene = showSceneId;
         }
         // The bar tracks the next area. Its unlock count comes from GetUnlockCount(showSceneId +
         // 1), but its finish count comes from index showSceneId, the next area's own slot.
         // Example: 30 of 120 gives width 155 * 0.25 = 38.75 and "25%".
         if(showSceneId < sceneCount)
         {
-            unLockTotal = SingletonBase<SceneData>.Instance.GetUnlockCount(showSceneId+1);
-            unLockCount =SingletonBase<PlayerData>.Instance.SceneFinishCountList[showSceneId];
+            unLockTotal = SceneData.Instance.GetUnlockCount(showSceneId+1);
+            unLockCount =PlayerData.Instance.SceneFinishCountList[showSceneId];
             float width = 155;
             // Counts past the target are capped at a full bar and "100%", so the width never goes
             // past 155.
@@ -81,7 +81,7 @@ public class GameSceneBar : MonoBehaviour
             {
                     progressText.text = "100%";
             }
-            descText.text =string.Format(SingletonBase<LanguageData>.Instance.GetText("FinishCount"), SingletonBase<SceneData>.Instance.GetUnlockCount(showSceneId+1));
+            descText.text =string.Format(LanguageData.Instance.GetText("FinishCount"), SceneData.Instance.GetUnlockCount(showSceneId+1));
             descText.fontSize = BuildSetting.Instance.languageType == LanguageType.English?12:18;
             progress.GetComponent<RectTransform>().sizeDelta =new Vector2(width,8);
         }
@@ -89,10 +89,10 @@ public class GameSceneBar : MonoBehaviour
         {
             progressText.text = "100%";
             progress.GetComponent<RectTransform>().sizeDelta = new Vector2(155, 8);
-            descText.text =SingletonBase<LanguageData>.Instance.GetText("ComingSoon");
+            descText.text =LanguageData.Instance.GetText("ComingSoon");
         }
-        platformImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas,
-            SingletonBase<SceneData>.Instance.GetPlatformImage(showSceneId));
+        platformImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas,
+            SceneData.Instance.GetPlatformImage(showSceneId));
         platformImage.SetNativeSize();
     }
 
@@ -103,27 +103,27 @@ public class GameSceneBar : MonoBehaviour
     /// </summary>
     private void ChecKUnlockNewScene()
     {
-        for (int i = 0; i < SingletonBase<PlayerData>.Instance.SceneFinishCountList.Count; i++)
+        for (int i = 0; i < PlayerData.Instance.SceneFinishCountList.Count; i++)
         {
-            int unLockTotal = SingletonBase<SceneData>.Instance.GetUnlockCount(i+1);
-            int unLockCount =SingletonBase<PlayerData>.Instance.SceneFinishCountList[i];
+            int unLockTotal = SceneData.Instance.GetUnlockCount(i+1);
+            int unLockCount =PlayerData.Instance.SceneFinishCountList[i];
             // The list only grows while shorter than SceneFinishCountList, so each slot i is added
             // once, in order, and is then read at the same index.
-            if (SingletonBase<PlayerData>.Instance.sceneUnlockList.Count <
-                SingletonBase<PlayerData>.Instance.SceneFinishCountList.Count)
+            if (PlayerData.Instance.sceneUnlockList.Count <
+                PlayerData.Instance.SceneFinishCountList.Count)
             {
-                SingletonBase<PlayerData>.Instance.sceneUnlockList.Add(unLockTotal<=unLockCount);
+                PlayerData.Instance.sceneUnlockList.Add(unLockTotal<=unLockCount);
             }
             else
             {
                 // The new state is stored, so an area is reported once.
-                if (SingletonBase<PlayerData>.Instance.sceneUnlockList[i] != unLockTotal <= unLockCount)
+                if (PlayerData.Instance.sceneUnlockList[i] != unLockTotal <= unLockCount)
                 {
-                    SingletonBase<PlayerData>.Instance.sceneUnlockList[i] = unLockTotal <= unLockCount;
-                    SingletonBase<PlayerData>.Instance.GameScene = i + 1;
+                    PlayerData.Instance.sceneUnlockList[i] = unLockTotal <= unLockCount;
+                    PlayerData.Instance.GameScene = i + 1;
                     // Stays Unlock_Forest for any SceneType not listed below.
                     var collect = CollectEventType.Unlock_Forest;
-                    switch ((SceneType)SingletonBase<PlayerData>.Instance.GameScene)
+                    switch ((SceneType)PlayerData.Instance.GameScene)
                     {
                         case SceneType.Forest:
                             collect = CollectEventType.Unlock_Forest;
@@ -178,7 +178,7 @@ public class GameSceneBar : MonoBehaviour
 
     public void SceneSelectBtnOnclick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.SelectScenePanel);
+        UIManager.Instance.ShowPanel(PanelType.SelectScenePanel);
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
         SelectScenePanel.Instance.ChangeSceneUI(showSceneId);
     }

@@ -38,7 +38,7 @@ public class GuidePanel : BasePanel
             Show();
             return true;
         }
-        if (charactorStep == 0 || SingletonBase<PlayerData>.Instance.IsFinishCharacterGuide)
+        if (charactorStep == 0 || PlayerData.Instance.IsFinishCharacterGuide)
             return false;
         ShowCharactorStep(Mathf.Min(charactorStep, 2));
         return true;
@@ -57,7 +57,7 @@ public class GuidePanel : BasePanel
     public void FinishCharactorGuide()
     {
         charactorStep = 0;
-        SingletonBase<PlayerData>.Instance.IsFinishCharacterGuide = true;
+        PlayerData.Instance.IsFinishCharacterGuide = true;
         Hide();
         CollectInfoEvent.SendEvent(CollectEventType.Guide, "GuideStep", "FinishCharactorGuide");
     }
@@ -77,7 +77,7 @@ public class GuidePanel : BasePanel
         if (isDistanceGuide)
         {
             isDistanceGuide = false;
-            SingletonBase<PlayerData>.Instance.IsDistaneGameGuide = true;
+            PlayerData.Instance.IsDistaneGameGuide = true;
             Hide();
             CollectInfoEvent.SendEvent(CollectEventType.Guide, "GuideStep", "FinishDistanceGuide");
             return;
@@ -94,7 +94,7 @@ public class GuidePanel : BasePanel
     void SetParts(string textKey, bool next, bool charactor, bool drag, bool distance)
     {
         Show();
-        guideText.text = SingletonBase<LanguageData>.Instance.GetText(textKey);
+        guideText.text = LanguageData.Instance.GetText(textKey);
         nextBtn.SetActive(next);
         charactorFinger.SetActive(charactor);
         dragFinger.SetActive(drag);

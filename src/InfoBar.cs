@@ -16,10 +16,10 @@ public class InfoBar : MonoBehaviour
 
     void Awake()
     {
-        SingletonBase<PlayerData>.Instance.CoinChange += CoinChange;
-        SingletonBase<PlayerData>.Instance.JewelChange += JewelChange;
-        CoinChange(SingletonBase<PlayerData>.Instance.Coin);
-        JewelChange(SingletonBase<PlayerData>.Instance.Jewel);
+        PlayerData.Instance.CoinChange += CoinChange;
+        PlayerData.Instance.JewelChange += JewelChange;
+        CoinChange(PlayerData.Instance.Coin);
+        JewelChange(PlayerData.Instance.Jewel);
     }
 
     void CoinChange(decimal coin)

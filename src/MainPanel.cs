@@ -79,18 +79,18 @@ public class MainPanel : BasePanel
         Instance = this;
         base.Init();//初始化的时候会调用这些方法
         
-        SingletonBase<PlayerData>.Instance.CoinChange += CoinChange;
-        SingletonBase<PlayerData>.Instance.JewelChange += JewelChange;
-        SingletonBase<PlayerData>.Instance.EarnCoinPercentChange += EarnCoinPercentChange;
-        SingletonBase<PlayerData>.Instance.EarnCoinSpeedChange += EarnCoinSpeedChange;
-        SingletonBase<PlayerData>.Instance.PlayerLevelChange += PlayerLevelChange;
+        PlayerData.Instance.CoinChange += CoinChange;
+        PlayerData.Instance.JewelChange += JewelChange;
+        PlayerData.Instance.EarnCoinPercentChange += EarnCoinPercentChange;
+        PlayerData.Instance.EarnCoinSpeedChange += EarnCoinSpeedChange;
+        PlayerData.Instance.PlayerLevelChange += PlayerLevelChange;
 
-        SingletonBase<PlayerData>.Instance.ExpChange += ExpChange;
+        PlayerData.Instance.ExpChange += ExpChange;
 
-        SingletonBase<PlayerData>.Instance.EarnCoinSpeedTimeChange += EarnCoinSpeedTimeChange;
+        PlayerData.Instance.EarnCoinSpeedTimeChange += EarnCoinSpeedTimeChange;
 
-        SingletonBase<PlayerData>.Instance.RotateTipTSChange += RotateTipTSChange;
-        SingletonBase<PlayerData>.Instance.TicketTSChange += TicketTSChange;
+        PlayerData.Instance.RotateTipTSChange += RotateTipTSChange;
+        PlayerData.Instance.TicketTSChange += TicketTSChange;
         //金币飙升倍率
         EventManager.Add("EarnCoinSpeed", SpeedChange);
         EventManager.Trigger("EarnCoinSpeed");
@@ -104,14 +104,14 @@ public class MainPanel : BasePanel
         EventManager.Add("SetDistanceTicketTime", SetDistanceTicketTime);
         EventManager.Trigger("SetDistanceTicketTime");
 
-        CoinChange(SingletonBase<PlayerData>.Instance.Coin);
-        JewelChange(SingletonBase<PlayerData>.Instance.Jewel);
-        ExpChange(SingletonBase<PlayerData>.Instance.Exp);
+        CoinChange(PlayerData.Instance.Coin);
+        JewelChange(PlayerData.Instance.Jewel);
+        ExpChange(PlayerData.Instance.Exp);
         // Seeds the handlers with the 1 + bonus form they expect, so an empty bonus shows as 0%.
-        EarnCoinPercentChange(1+SingletonBase<PlayerData>.Instance.TurnEarnCoinPercent +SingletonBase<PlayerData>.Instance.ShopEarnCoinPercent);
-        EarnCoinSpeedChange(1+ SingletonBase<PlayerData>.Instance.EarnCoinSpeed);
-        PlayerLevelChange(SingletonBase<PlayerData>.Instance.PlayerLevel);
-        EarnCoinSpeedTimeChange(SingletonBase<PlayerData>.Instance.EarnCoinSpeedTime);
+        EarnCoinPercentChange(1+PlayerData.Instance.TurnEarnCoinPercent +PlayerData.Instance.ShopEarnCoinPercent);
+        EarnCoinSpeedChange(1+ PlayerData.Instance.EarnCoinSpeed);
+        PlayerLevelChange(PlayerData.Instance.PlayerLevel);
+        EarnCoinSpeedTimeChange(PlayerData.Instance.EarnCoinSpeedTime);
         seatPanel.Init();
         
         flyBoxGO.SetActive(false);
@@ -123,21 +123,21 @@ public class MainPanel : BasePanel
 
         // GameTS is set when a race starts. The seconds spent away are taken off the
         // cooldowns, floored at 0, and then it is cleared so they are only taken off once.
-        if (SingletonBase<PlayerData>.Instance.GameTS !=0)
+        if (PlayerData.Instance.GameTS !=0)
         {
-            int time = (int) (Util.DateTime2TimeStamp(System.DateTime.Now) - SingletonBase<PlayerData>.Instance.GameTS);
-            int rotate = SingletonBase<PlayerData>.Instance.RotateTipTS - time;
-            SingletonBase<PlayerData>.Instance.RotateTipTS = rotate > 0 ? rotate : 0;
+            int time = (int) (Util.DateTime2TimeStamp(System.DateTime.Now) - PlayerData.Instance.GameTS);
+            int rotate = PlayerData.Instance.RotateTipTS - time;
+            PlayerData.Instance.RotateTipTS = rotate > 0 ? rotate : 0;
 
             // The ticket timer is only adjusted after a regular race (GameMode 0).
-            if (SingletonBase<PlayerData>.Instance.GameMode == 0)
+            if (PlayerData.Instance.GameMode == 0)
             {
-                int ts = SingletonBase<PlayerData>.Instance.TicketTS - time;
-                SingletonBase<PlayerData>.Instance.TicketTS = ts > 0 ? ts : 0;
+                int ts = PlayerData.Instance.TicketTS - time;
+                PlayerData.Instance.TicketTS = ts > 0 ? ts : 0;
             }
             
             
-            SingletonBase<PlayerData>.Instance.GameTS = 0;
+            PlayerData.Instance.GameTS = 0;
         }
         AudioManager.Instance.StopMusic();
         AudioManager.Instance.PlayMusic(MusicName.BGM1);//播放背景音乐
@@ -145,10 +145,10 @@ public class MainPanel : BasePanel
         string iconName = BuildSetting.Instance.LevelBtnTpye == TestType.A?"btnwj":"btnwj-2";
 
         levelBtnImage.sprite =
-            MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas, iconName);
+            AtlasManager.Instance.GetSprite(AtlasType.UIAtlas, iconName);
 
         rotateTipDesc.fontSize = BuildSetting.Instance.languageType == LanguageType.English ? 20 : 27;
-        rotateTipDesc.text = SingletonBase<LanguageData>.Instance.GetText("Indicator/Disc").Replace("/n","\n");
+        rotateTipDesc.text = LanguageData.Instance.GetText("Indicator/Disc").Replace("/n","\n");
 
         rotateTipIcon1.SetActive(BuildSetting.Instance.RotateTipTpye == TestType.A);
         rotateTipIcon2.SetActive(BuildSetting.Instance.RotateTipTpye == TestType.B);
@@ -169,7 +169,7 @@ public class MainPanel : BasePanel
     void ShowShopTip()
     {
         shopFreePoint.SetActive(true);
-        EventManager.Trigger("MaxCarIdChange", SingletonBase<PlayerData>.Instance.MaxCarId);
+        EventManager.Trigger("MaxCarIdChange", PlayerData.Instance.MaxCarId);
     }
 
     /// <summary>
@@ -178,11 +178,11 @@ public class MainPanel : BasePanel
     /// </summary>
     private void SetRotateTipTime()
     {
-        if (SingletonBase<PlayerData>.Instance.OfflineTS != 0)
+        if (PlayerData.Instance.OfflineTS != 0)
         {
-            int time = (int) (Util.DateTime2TimeStamp(System.DateTime.Now) - SingletonBase<PlayerData>.Instance.OfflineTS);
-            int total = SingletonBase<PlayerData>.Instance.RotateTipTS - time;
-            SingletonBase<PlayerData>.Instance.RotateTipTS = total > 0 ? total : 0;
+            int time = (int) (Util.DateTime2TimeStamp(System.DateTime.Now) - PlayerData.Instance.OfflineTS);
+            int total = PlayerData.Instance.RotateTipTS - time;
+            PlayerData.Instance.RotateTipTS = total > 0 ? total : 0;
         }
         CancelInvoke("RecoverRotateTipTime");
         InvokeRepeating("RecoverRotateTipTime", 0f, 1);
@@ -204,17 +204,17 @@ public class MainPanel : BasePanel
         }
         else
         {
-            rotateTimeText.text =SingletonBase<LanguageData>.Instance.GetText("AddTime");
+            rotateTimeText.text =LanguageData.Instance.GetText("AddTime");
             rotateMask.SetActive(true);
             CancelInvoke("RecoverRotateTipTime");
         }
     }
     void RecoverRotateTipTime()
     {
-        SingletonBase<PlayerData>.Instance.RotateTipTS -= 1;
-        if (SingletonBase<PlayerData>.Instance.RotateTipTS < 0)
+        PlayerData.Instance.RotateTipTS -= 1;
+        if (PlayerData.Instance.RotateTipTS < 0)
         {
-            SingletonBase<PlayerData>.Instance.RotateTipTS = 0;
+            PlayerData.Instance.RotateTipTS = 0;
         }
     }
 
@@ -224,11 +224,11 @@ public class MainPanel : BasePanel
     /// </summary>
     void SetDistanceBtn()
     {
-        if (SingletonBase<PlayerData>.Instance.PlayerLevel >= 8)
+        if (PlayerData.Instance.PlayerLevel >= 8)
         {
-            distanceBtnImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas,
+            distanceBtnImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas,
                 "btn_lan");
-            if (SingletonBase<PlayerData>.Instance.TicketCount >= 1)
+            if (PlayerData.Instance.TicketCount >= 1)
             {
                 ticketCountPart.SetActive(true);
                 ticketTimePart.SetActive(false);
@@ -244,14 +244,14 @@ public class MainPanel : BasePanel
                 }
             }
 
-            string strStartTransform = SingletonBase<LanguageData>.Instance.GetText("Dis");
-            distanceTxt.text = string.Format(strStartTransform, SingletonBase<PlayerData>.Instance.MaxDistance.ToString());
+            string strStartTransform = LanguageData.Instance.GetText("Dis");
+            distanceTxt.text = string.Format(strStartTransform, PlayerData.Instance.MaxDistance.ToString());
             distanceBtnLockTrans.gameObject.SetActive(false);
             distanceBtnUnLockTrans.gameObject.SetActive(true);
         }
         else
         {
-            distanceBtnImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.UIAtlas,
+            distanceBtnImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.UIAtlas,
                 "btn_hui2");
             distanceBtnLockTrans.gameObject.SetActive(true);
             distanceBtnUnLockTrans.gameObject.SetActive(false);
@@ -264,16 +264,16 @@ public class MainPanel : BasePanel
     /// </summary>
     private void SetDistanceTicketTime()
     {
-        if (SingletonBase<PlayerData>.Instance.TicketTS <= 0)
+        if (PlayerData.Instance.TicketTS <= 0)
         {
-            SingletonBase<PlayerData>.Instance.TicketCount = 1;
+            PlayerData.Instance.TicketCount = 1;
             return;
         }
-        if (SingletonBase<PlayerData>.Instance.OfflineTS != 0)
+        if (PlayerData.Instance.OfflineTS != 0)
         {
-            int time = (int) (Util.DateTime2TimeStamp(System.DateTime.Now) - SingletonBase<PlayerData>.Instance.OfflineTS);
-            int total = SingletonBase<PlayerData>.Instance.TicketTS - time;
-            SingletonBase<PlayerData>.Instance.TicketTS = total > 0 ? total : 0;
+            int time = (int) (Util.DateTime2TimeStamp(System.DateTime.Now) - PlayerData.Instance.OfflineTS);
+            int total = PlayerData.Instance.TicketTS - time;
+            PlayerData.Instance.TicketTS = total > 0 ? total : 0;
            
             
             if (total > 0)
@@ -283,7 +283,7 @@ public class MainPanel : BasePanel
             }
             else
             {
-                SingletonBase<PlayerData>.Instance.TicketCount = 1;
+                PlayerData.Instance.TicketCount = 1;
             }
         }
         
@@ -313,11 +313,11 @@ public class MainPanel : BasePanel
     /// </summary>
     void RecoverDistanceTicketTime()
     {
-        SingletonBase<PlayerData>.Instance.TicketTS -= 1;
-        if (SingletonBase<PlayerData>.Instance.TicketTS <= 0)
+        PlayerData.Instance.TicketTS -= 1;
+        if (PlayerData.Instance.TicketTS <= 0)
         {
-            SingletonBase<PlayerData>.Instance.TicketCount = 1;
-            SingletonBase<PlayerData>.Instance.TicketTS = 0;
+            PlayerData.Instance.TicketCount = 1;
+            PlayerData.Instance.TicketTS = 0;
             CancelInvoke("RecoverDistanceTicketTime");
         }
     }
@@ -362,8 +362,8 @@ public class MainPanel : BasePanel
 
         seatPanel.Show();
         StartCoroutine(IEDeleyShowAutoPanel());
-        SingletonBase<PlayerData>.Instance.showCarID = 0;
-        nameText.text = SingletonBase<PlayerData>.Instance.UserName;
+        PlayerData.Instance.showCarID = 0;
+        nameText.text = PlayerData.Instance.UserName;
         StartCoroutine("IEDeleyShowLevelBtnPs");
     }
 
@@ -375,19 +375,19 @@ public class MainPanel : BasePanel
     IEnumerator IEDeleyShowAutoPanel()
     {
         yield return new WaitForEndOfFrame();
-        canShowGuide = !MonoSingletonBase<AutoShowPanel>.Instance.ShowPanel();
+        canShowGuide = !AutoShowPanel.Instance.ShowPanel();
         TipsPanel.Instance.CheckShowHint();
         // The character guide triggers at level 6 under test type A, otherwise at level 4.
         int step = BuildSetting.Instance.CharactorGuideTpye == TestType.A ? 6 : 4;
         //人物引导
-        if (SingletonBase<PlayerData>.Instance.PlayerLevel == step 
-            && !SingletonBase<PlayerData>.Instance.IsFinishCharacterGuide && canShowGuide)
+        if (PlayerData.Instance.PlayerLevel == step 
+            && !PlayerData.Instance.IsFinishCharacterGuide && canShowGuide)
         {
             GuidePanel.Instance.CharactorGuide();
         }
 
         //无尽挑战引导
-        if (SingletonBase<PlayerData>.Instance.PlayerLevel == 8 && !SingletonBase<PlayerData>.Instance.IsDistaneGameGuide && canShowGuide)
+        if (PlayerData.Instance.PlayerLevel == 8 && !PlayerData.Instance.IsDistaneGameGuide && canShowGuide)
         {
             GuidePanel.Instance.DistanceGameGuide();
         }
@@ -416,8 +416,8 @@ public class MainPanel : BasePanel
     }
     void SpeedChange()
     {
-        string content = SingletonBase<LanguageData>.Instance.GetText("speedDesc");
-        speedText.text = Util.Format(SingletonBase<CarHelper>.Instance.GetCarEarnSpeed()) + content;
+        string content = LanguageData.Instance.GetText("speedDesc");
+        speedText.text = Util.Format(CarHelper.Instance.GetCarEarnSpeed()) + content;
     }
     void CoinChange(decimal coin)
     {
@@ -436,13 +436,13 @@ public class MainPanel : BasePanel
     /// </summary>
     void ExpChange(int exp)
     {
-        int levelUpExp = SingletonBase<UserLevelData>.Instance.GetLevelUpExp(SingletonBase<PlayerData>.Instance.PlayerLevel);
+        int levelUpExp = UserLevelData.Instance.GetLevelUpExp(PlayerData.Instance.PlayerLevel);
 
         if (exp >= levelUpExp)
         {
-            SingletonBase<PlayerData>.Instance.PlayerLevel += 1;
-            SingletonBase<PlayerData>.Instance.Exp -= levelUpExp;
-            MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.LevelUpgradePanel);
+            PlayerData.Instance.PlayerLevel += 1;
+            PlayerData.Instance.Exp -= levelUpExp;
+            UIManager.Instance.ShowPanel(PanelType.LevelUpgradePanel);
         }
         else
         {
@@ -454,7 +454,7 @@ public class MainPanel : BasePanel
         EarnCoinPercent = percent * 100;
         EventManager.Trigger("EarnCoinSpeed");
         
-        string content = SingletonBase<LanguageData>.Instance.GetText("BonusNums")+"%";
+        string content = LanguageData.Instance.GetText("BonusNums")+"%";
         allSpeedTxt.text = string.Format(content, EarnCoinPercent + earnCoinSpeed -100);
     }
 
@@ -463,7 +463,7 @@ public class MainPanel : BasePanel
         earnCoinSpeed = speed * 100;
         EventManager.Trigger("EarnCoinSpeed");
         
-        string content = SingletonBase<LanguageData>.Instance.GetText("BonusNums")+"%";
+        string content = LanguageData.Instance.GetText("BonusNums")+"%";
         allSpeedTxt.text = string.Format(content, EarnCoinPercent + earnCoinSpeed -100);
     }
     
@@ -485,7 +485,7 @@ public class MainPanel : BasePanel
         effectCarId = GetMostCostEffectiveCar();
         effectCarCost = GetShopPrice(effectCarId);
         carText.text = Util.Format(effectCarCost);
-        carImage.sprite = MonoSingletonBase<AtlasManager>.Instance.GetSprite(AtlasType.CarAtlas, effectCarId.ToString());
+        carImage.sprite = AtlasManager.Instance.GetSprite(AtlasType.CarAtlas, effectCarId.ToString());
         carImage.SetNativeSize();
     }
     
@@ -495,18 +495,18 @@ public class MainPanel : BasePanel
     /// </summary>
     decimal GetShopPrice(int carId)
     {
-        decimal baseGold = SingletonBase<CarData>.Instance.GetBuyGold(carId);
-        float k = SingletonBase<CarData>.Instance.GetAddGold(carId);
-        int count = SingletonBase<PlayerData>.Instance.GetBuyCount(carId);
+        decimal baseGold = CarData.Instance.GetBuyGold(carId);
+        float k = CarData.Instance.GetAddGold(carId);
+        int count = PlayerData.Instance.GetBuyCount(carId);
 
         //获取购买优惠的金额
-        return baseGold * (decimal)Mathf.Pow(k, count) *(decimal.One -(decimal)SingletonBase<PlayerData>.Instance.BuyCarDiscount);
+        return baseGold * (decimal)Mathf.Pow(k, count) *(decimal.One -(decimal)PlayerData.Instance.BuyCarDiscount);
     }
 
     //获取性价比最高的车
     int GetMostCostEffectiveCar()
     {
-        int maxLevelCarId = SingletonBase<CarData>.Instance.GetUnLockBuyGoldLevel(SingletonBase<PlayerData>.Instance.MaxCarId);
+        int maxLevelCarId = CarData.Instance.GetUnLockBuyGoldLevel(PlayerData.Instance.MaxCarId);
 
         int minLevelCarId = Mathf.Max(maxLevelCarId - 4, 1);
         int minLevelCostEffectiveCarId = minLevelCarId;
@@ -515,7 +515,7 @@ public class MainPanel : BasePanel
         for (int i = minLevelCarId; i <= maxLevelCarId; i++)
         {
             decimal shopPrice = GetShopPrice(i);
-            decimal oneCarEarn = SingletonBase<CarHelper>.Instance.GetCarEarn(i);
+            decimal oneCarEarn = CarHelper.Instance.GetCarEarn(i);
             // A car earning 0 would throw a divide-by-zero decimal exception here.
             decimal rate = shopPrice / oneCarEarn;
 
@@ -536,7 +536,7 @@ public class MainPanel : BasePanel
     public void ShopOnClick()
     {
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.ShopPanel);
+        UIManager.Instance.ShowPanel(PanelType.ShopPanel);
     }
 
     /// <summary>
@@ -546,36 +546,36 @@ public class MainPanel : BasePanel
     {
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
 
-        SingletonBase<PlayerData>.Instance.GameMode = 0;
+        PlayerData.Instance.GameMode = 0;
         // The first level asks for a name while it is empty or still the default.
-        if (SingletonBase<PlayerData>.Instance.GameLevel == 1)
+        if (PlayerData.Instance.GameLevel == 1)
         {
-            if (SingletonBase<PlayerData>.Instance.UserName == "" || SingletonBase<PlayerData>.Instance.UserName == "骑手")
+            if (PlayerData.Instance.UserName == "" || PlayerData.Instance.UserName == "骑手")
             {
                 NamePanel.Instance.SetState(true);
-                MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.NamePanel);
+                UIManager.Instance.ShowPanel(PanelType.NamePanel);
                 return;
             }
         }
         // Try-car offers come after two or more games while LevelGameCount is below 4, and then,
         // below player level 40, whenever LevelGameCount is a multiple of 4. A canTry of false
         // skips both.
-        if (SingletonBase<PlayerData>.Instance.GameLevel != 0 & canTry)
+        if (PlayerData.Instance.GameLevel != 0 & canTry)
         {
-            if (SingletonBase<PlayerData>.Instance.GameCount >= 2 && SingletonBase<PlayerData>.Instance.LevelGameCount < 4)
+            if (PlayerData.Instance.GameCount >= 2 && PlayerData.Instance.LevelGameCount < 4)
             {
-                MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TryPanel);
+                UIManager.Instance.ShowPanel(PanelType.TryPanel);
                 return;
             }
 
-            if (SingletonBase<PlayerData>.Instance.PlayerLevel < 40 && SingletonBase<PlayerData>.Instance.LevelGameCount % 4 == 0)
+            if (PlayerData.Instance.PlayerLevel < 40 && PlayerData.Instance.LevelGameCount % 4 == 0)
             {
-                MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TryPanel);
+                UIManager.Instance.ShowPanel(PanelType.TryPanel);
                 return;
             }
         }
         
-        SingletonBase<PlayerData>.Instance.TryCarId = 0;
+        PlayerData.Instance.TryCarId = 0;
         
         SceneManager.LoadScene("GameScene");
     }
@@ -585,28 +585,28 @@ public class MainPanel : BasePanel
     /// </summary>
     public void DistanceGameOnClick()
     {
-        if(SingletonBase<PlayerData>.Instance.PlayerLevel < 8)
+        if(PlayerData.Instance.PlayerLevel < 8)
         {
-            string strStartTransform =SingletonBase<LanguageData>.Instance.GetText("endlessCondition");
+            string strStartTransform =LanguageData.Instance.GetText("endlessCondition");
             TipsPanel.Instance.ShowTips(string.Format(strStartTransform,8));
             return;
         }
 
-        if (SingletonBase<PlayerData>.Instance.TicketCount <= 0)
+        if (PlayerData.Instance.TicketCount <= 0)
         {
-            MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.TicketPanel);
+            UIManager.Instance.ShowPanel(PanelType.TicketPanel);
             return;
         }
         
-        SingletonBase<PlayerData>.Instance.TryCarId = 0;
+        PlayerData.Instance.TryCarId = 0;
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
-        SingletonBase<PlayerData>.Instance.GameMode = 1;
+        PlayerData.Instance.GameMode = 1;
         // The ticket is spent and the 600-second cooldown begins after LoadScene is called.
         // LoadScene only takes effect on a later frame, so these writes still run.
         SceneManager.LoadScene("GameScene");
 
-        SingletonBase<PlayerData>.Instance.TicketCount = 0;
-        SingletonBase<PlayerData>.Instance.TicketTS = 600;
+        PlayerData.Instance.TicketCount = 0;
+        PlayerData.Instance.TicketTS = 600;
     }
 
     /// <summary>
@@ -614,7 +614,7 @@ public class MainPanel : BasePanel
     /// </summary>
     public void SettingOnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.SettingPanel);
+        UIManager.Instance.ShowPanel(PanelType.SettingPanel);
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
     }
 
@@ -623,7 +623,7 @@ public class MainPanel : BasePanel
     /// </summary>
     public void TaskOnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.MissionPanel);
+        UIManager.Instance.ShowPanel(PanelType.MissionPanel);
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
     }
 
@@ -632,7 +632,7 @@ public class MainPanel : BasePanel
     /// </summary>
     public void SignOnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.SignInPanel);
+        UIManager.Instance.ShowPanel(PanelType.SignInPanel);
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
     }
     
@@ -642,7 +642,7 @@ public class MainPanel : BasePanel
     public void TurnOnClick()
     {
         //左边按钮
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.LotteryPanel);
+        UIManager.Instance.ShowPanel(PanelType.LotteryPanel);
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
     }
 
@@ -652,18 +652,18 @@ public class MainPanel : BasePanel
     public void CarOnClick()
     {
         //右边按钮
-        if (SingletonBase<CarHelper>.Instance.GetNoHaveCarsLength() == 0)
+        if (CarHelper.Instance.GetNoHaveCarsLength() == 0)
         {
-            TipsPanel.Instance.ShowTips(SingletonBase<LanguageData>.Instance.GetText("GarageFull"));
+            TipsPanel.Instance.ShowTips(LanguageData.Instance.GetText("GarageFull"));
             return;
         }
         //左边小车位置可以生命一辆小车,价格是效率最高的车
-        if (SingletonBase<PlayerData>.Instance.Coin < effectCarCost)
+        if (PlayerData.Instance.Coin < effectCarCost)
         {
-            TipsPanel.Instance.ShowTips(SingletonBase<LanguageData>.Instance.GetText("coinEnough"));
+            TipsPanel.Instance.ShowTips(LanguageData.Instance.GetText("coinEnough"));
             return;
         }
-        SingletonBase<PlayerData>.Instance.Coin -=  effectCarCost;
+        PlayerData.Instance.Coin -=  effectCarCost;
         CollectInfoEvent.SendEvent(CollectEventType.QuickBuyCar,new []{"CarId",effectCarId.ToString()});
         SeatPanel.Instance.BuyCar(effectCarId);
         AudioManager.Instance.PlaySound(SoundName.BuyCar);
@@ -676,12 +676,12 @@ public class MainPanel : BasePanel
     {
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
         CarSelectPanel.Instance.transform.GetComponent<UIPanelTween>().TweenEnabled = true;
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.CarSelectPanel);
+        UIManager.Instance.ShowPanel(PanelType.CarSelectPanel);
     }
 
     public void EarnCoinSpeedOnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.EarnCoinSpeedPanel);
+        UIManager.Instance.ShowPanel(PanelType.EarnCoinSpeedPanel);
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
     }
     /// <summary>
@@ -691,7 +691,7 @@ public class MainPanel : BasePanel
     {
         HideFlyBox();
 
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.FlyBoxPanel);
+        UIManager.Instance.ShowPanel(PanelType.FlyBoxPanel);
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
     }
     
@@ -702,7 +702,7 @@ public class MainPanel : BasePanel
     {
         EarnCoinSpeedPanel.Instance.ChangeToExchangeSpeedPage();
 
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.EarnCoinSpeedPanel);
+        UIManager.Instance.ShowPanel(PanelType.EarnCoinSpeedPanel);
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
     }
     /// <summary>
@@ -710,7 +710,7 @@ public class MainPanel : BasePanel
     /// </summary>
     public void JewelOnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.JewelPanel);
+        UIManager.Instance.ShowPanel(PanelType.JewelPanel);
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
     }
 
@@ -728,7 +728,7 @@ public class MainPanel : BasePanel
     /// </summary>
     public void BuyCoinOnClick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.ExchangeCoinPanel);
+        UIManager.Instance.ShowPanel(PanelType.ExchangeCoinPanel);
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
     }
 
@@ -738,9 +738,9 @@ public class MainPanel : BasePanel
     public void CharactorOnClick()
     {
         CarSelectPanel.Instance.transform.GetComponent<UIPanelTween>().TweenEnabled = true;
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.CarSelectPanel);
+        UIManager.Instance.ShowPanel(PanelType.CarSelectPanel);
         CarSelectPanel.Instance.charactorSelectPartOnclick();
-        if (GuidePanel.Instance.charactorStep == 2 && ! SingletonBase<PlayerData>.Instance.IsFinishCharacterGuide)
+        if (GuidePanel.Instance.charactorStep == 2 && ! PlayerData.Instance.IsFinishCharacterGuide)
         {
             GuidePanel.Instance.ShowSelectCharactor();
         }
@@ -752,14 +752,14 @@ public class MainPanel : BasePanel
     public void NameOnClick()
     {
         NamePanel.Instance.SetState(false);
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.NamePanel);
+        UIManager.Instance.ShowPanel(PanelType.NamePanel);
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
     }
     
     //内部提示详情弹框
     public void RotateTipOnclick()
     {
-        MonoSingletonBase<UIManager>.Instance.ShowPanel(PanelType.RotateTipPanel);
+        UIManager.Instance.ShowPanel(PanelType.RotateTipPanel);
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
     }
 }

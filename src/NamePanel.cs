@@ -22,7 +22,7 @@ public class NamePanel : BasePanel
     {
         base.Show();
         // An unset name ("" or the default "骑手") is offered a random one.
-        string userName = SingletonBase<PlayerData>.Instance.UserName;
+        string userName = PlayerData.Instance.UserName;
         SetName(userName == "" || userName == "骑手" ? PlayerNameData.Instance.getRandomName() : userName);
     }
 
@@ -45,7 +45,7 @@ public class NamePanel : BasePanel
     /// </summary>
     public void ConfirmOnClick()
     {
-        SingletonBase<PlayerData>.Instance.UserName = nameText.text.Trim();
+        PlayerData.Instance.UserName = nameText.text.Trim();
         AudioManager.Instance.PlaySound(SoundName.umenucl01);
         UIManager.Instance.HidePanel();
         if (isStartGame)

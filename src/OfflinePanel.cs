@@ -25,7 +25,7 @@ public class OfflinePanel : BasePanel
 
     public void CollectOnClick()
     {
-        SingletonBase<PlayerData>.Instance.Coin += reward;
+        PlayerData.Instance.Coin += reward;
         AudioManager.Instance.PlaySound(SoundName.GetAward);
         UIManager.Instance.HidePanel();
     }

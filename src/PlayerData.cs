@@ -79,9 +79,9 @@ public class PlayerData : SingletonBase<PlayerData>
         }
         // A new player owns the first character; every area starts with no finished races.
         data = new State();
-        data.CharactorList = new int[SingletonBase<RoleData>.Instance.DataRow];
+        data.CharactorList = new int[RoleData.Instance.DataRow];
         data.CharactorList[0] = 1;
-        for (int i = 0; i < SingletonBase<SceneData>.Instance.DataRow; i++)
+        for (int i = 0; i < SceneData.Instance.DataRow; i++)
         {
             data.SceneFinishCountList.Add(0);
         }

@@ -91,14 +91,14 @@ public class Progress : Node
 
         // Init must run before the first flip, because PlayGetCoinAnimation spawns from this pool.
         pool = PoolManager.Pools["UIPool"];
-        levelGamePart.SetActive(SingletonBase<PlayerData>.Instance.GameMode == 0);
-        DistanceGamePart.SetActive(SingletonBase<PlayerData>.Instance.GameMode == 1);
-        maxDistance = SingletonBase<PlayerData>.Instance.MaxDistance;
-        maxDistanceText.SetText(string.Format(SingletonBase<LanguageData>.Instance.GetText("Dis"), maxDistance));
+        levelGamePart.SetActive(PlayerData.Instance.GameMode == 0);
+        DistanceGamePart.SetActive(PlayerData.Instance.GameMode == 1);
+        maxDistance = PlayerData.Instance.MaxDistance;
+        maxDistanceText.SetText(string.Format(LanguageData.Instance.GetText("Dis"), maxDistance));
         distance = 0;
         isShowMaxTip = false;
         distanceTip.SetActive(false);
-        if (SingletonBase<PlayerData>.Instance.GameMode == 1)
+        if (PlayerData.Instance.GameMode == 1)
         {
             maxDistancePart.SetActive(true);
             // In distance mode the best-distance panel shows for the first 8 seconds, then
@@ -111,7 +111,7 @@ public class Progress : Node
     {
         previousPlace = -1;
         currentPlace = CharactersManager.GetPlayerPosition();
-        placeText.SetText(string.Format(SingletonBase<LanguageData>.Instance.GetText("RankIndex"), currentPlace.ToString()));
+        placeText.SetText(string.Format(LanguageData.Instance.GetText("RankIndex"), currentPlace.ToString()));
         ShowPlaceText();
 
         // Only the flip count restarts here. Kills carry over from Init, so the kill label is
@@ -172,7 +172,7 @@ public class Progress : Node
         // hide a newer one.
         if (flipCount > 1)
         {
-            flipText.SetText(SingletonBase<LanguageData>.Instance.GetText("FilpCount") + flipCount.ToString());
+            flipText.SetText(LanguageData.Instance.GetText("FilpCount") + flipCount.ToString());
             flipText.transform.localPosition = new Vector3(0, -175, 0);
             flipText.gameObject.SetActive(true);
             flipSeq.Kill(false);
@@ -197,7 +197,7 @@ public class Progress : Node
         {
             killCount++;
             killText.SetText("x" + killCount);
-            MonoSingletonBase<MissionCheckMgr>.Instance.CheckMission(MissionType.Kill, 1);
+            MissionCheckMgr.Instance.CheckMission(MissionType.Kill, 1);
         }
     }
 
@@ -219,13 +219,13 @@ public class Progress : Node
         placeText.StopTweens();
         placeText.Sequence(
             placeText.Scale(0.1f, 1.2f).SetEase(Ease.OutQuad),
-            placeText.Finish(() => { placeText.SetText(string.Format(SingletonBase<LanguageData>.Instance.GetText("RankIndex"), currentPlace.ToString())); }),
+            placeText.Finish(() => { placeText.SetText(string.Format(LanguageData.Instance.GetText("RankIndex"), currentPlace.ToString())); }),
             placeText.Scale(0.1f, 1f).SetEase(Ease.InQuad));
     }
 
     protected virtual void UpdateLevel()
     {
-        currentLevel.SetText(SingletonBase<PlayerData>.Instance.GameLevel.ToString());
+        currentLevel.SetText(PlayerData.Instance.GameLevel.ToString());
     }
 
     protected virtual void UpdatePlace()
@@ -286,7 +286,7 @@ public class Progress : Node
                 maxDistancePart.SetActive(false);
                 return;
             }
-            maxDistanceText.SetText(string.Format(SingletonBase<LanguageData>.Instance.GetText("Dis"), maxDistance - distance));
+            maxDistanceText.SetText(string.Format(LanguageData.Instance.GetText("Dis"), maxDistance - distance));
             maxDistancePart.SetActive(true);
         }
     }
@@ -296,7 +296,7 @@ public class Progress : Node
         // then.
         if (StatesManager.currentState == StatesManager.State.Game)
         {
-            if (SingletonBase<PlayerData>.Instance.GameMode == 0)
+            if (PlayerData.Instance.GameMode == 0)
             {
                 UpdateProgress();
                 UpdatePlace();
@@ -347,7 +347,7 @@ public class Progress : Node
         time.AppendInterval(0.5f);
         time.AppendCallback(() =>
         {
-            MonoSingletonBase<SceneParticleController>.Instance.PlayParticle("UI_Gold", coinIcon.position, 2f, coinIcon);
+            SceneParticleController.Instance.PlayParticle("UI_Gold", coinIcon.position, 2f, coinIcon);
         });
     }
 	

@@ -38,8 +38,8 @@ public class SeatPanel : BasePage
     /// </summary>
     void EarnCoin()
     {
-        PlayerData data = SingletonBase<PlayerData>.Instance;
-        data.Coin += SingletonBase<CarHelper>.Instance.GetCarEarnSpeed();
+        PlayerData data = PlayerData.Instance;
+        data.Coin += CarHelper.Instance.GetCarEarnSpeed();
         if (data.EarnCoinSpeedTime > 0)
         {
             data.EarnCoinSpeedTime = data.EarnCoinSpeedTime > 1 ? data.EarnCoinSpeedTime - 1 : 0;
@@ -63,13 +63,13 @@ public class SeatPanel : BasePage
     /// </summary>
     public void BuyCar(int carId)
     {
-        int seatIndex = SingletonBase<PlayerData>.Instance.SeatList.IndexOf(0);
+        int seatIndex = PlayerData.Instance.SeatList.IndexOf(0);
         SetCar(seatIndex, carId);
-        SingletonBase<PlayerData>.Instance.AddBuyCount(carId);
+        PlayerData.Instance.AddBuyCount(carId);
         EventManager.Trigger("MostEffectiveCar");
         RefreshSeats();
-        if (carId < SingletonBase<PlayerData>.Instance.MaxCarId &&
-            Util.DateTime2TimeStamp(System.DateTime.Now) - SingletonBase<PlayerData>.Instance.LastFreeCarUpgradeTS >= 300)
+        if (carId < PlayerData.Instance.MaxCarId &&
+            Util.DateTime2TimeStamp(System.DateTime.Now) - PlayerData.Instance.LastFreeCarUpgradeTS >= 300)
         {
             FreeCarLevelUpPanel.Instance.SetData(carId, carId + 1, seatIndex);
             UIManager.Instance.ShowPanel(PanelType.FreeCarLevelUpPanel);
@@ -88,14 +88,14 @@ public class SeatPanel : BasePage
     /// </summary>
     public void DragCar(int fromIndex, int toIndex)
     {
-        List<int> seatList = SingletonBase<PlayerData>.Instance.SeatList;
+        List<int> seatList = PlayerData.Instance.SeatList;
         int carId = seatList[fromIndex];
         if (carId == 0 || fromIndex == toIndex)
             return;
-        if (seatList[toIndex] == carId && carId < SingletonBase<CarData>.Instance.GetDataRow())
+        if (seatList[toIndex] == carId && carId < CarData.Instance.GetDataRow())
         {
             seatList[fromIndex] = 0;
-            SingletonBase<PlayerData>.Instance.Exp += SingletonBase<CarData>.Instance.GetMergeExp(carId);
+            PlayerData.Instance.Exp += CarData.Instance.GetMergeExp(carId);
             SetCar(toIndex, carId + 1);
             // A seat came free for a waiting car box.
             JudgeDropRichCar();
@@ -113,10 +113,10 @@ public class SeatPanel : BasePage
     /// </summary>
     void SetCar(int seatIndex, int carId)
     {
-        SingletonBase<PlayerData>.Instance.SeatList[seatIndex] = carId;
-        if (carId > SingletonBase<PlayerData>.Instance.MaxCarId)
+        PlayerData.Instance.SeatList[seatIndex] = carId;
+        if (carId > PlayerData.Instance.MaxCarId)
         {
-            SingletonBase<PlayerData>.Instance.MaxCarId = carId;
+            PlayerData.Instance.MaxCarId = carId;
             UIManager.Instance.ShowPanel(PanelType.CarUpgradePanel);
             EventManager.Trigger("MaxCarIdChange", carId);
         }
@@ -127,12 +127,12 @@ public class SeatPanel : BasePage
     /// </summary>
     void JudgeDropRichCar()
     {
-        List<int> seatList = SingletonBase<PlayerData>.Instance.SeatList;
+        List<int> seatList = PlayerData.Instance.SeatList;
         GrowSeats();
-        while (SingletonBase<PlayerData>.Instance.CarBoxNum > 0 && seatList.IndexOf(0) >= 0)
+        while (PlayerData.Instance.CarBoxNum > 0 && seatList.IndexOf(0) >= 0)
         {
             SetCar(seatList.IndexOf(0), GetRichCarId());
-            SingletonBase<PlayerData>.Instance.CarBoxNum -= 1;
+            PlayerData.Instance.CarBoxNum -= 1;
         }
         RefreshSeats();
     }
@@ -142,7 +142,7 @@ public class SeatPanel : BasePage
     /// </summary>
     int GetRichCarId()
     {
-        int maxCarId = SingletonBase<PlayerData>.Instance.MaxCarId;
+        int maxCarId = PlayerData.Instance.MaxCarId;
         List<int> weightList = AdsCarData.Instance.GetRandomWeightList(maxCarId);
         List<int> levelList = AdsCarData.Instance.GetRandomLevelList(maxCarId);
         int total = 0;
@@ -170,8 +170,8 @@ public class SeatPanel : BasePage
 
     void GrowSeats()
     {
-        List<int> seatList = SingletonBase<PlayerData>.Instance.SeatList;
-        int seatCount = PositionData.Instance.GetSeatCount(SingletonBase<PlayerData>.Instance.PlayerLevel);
+        List<int> seatList = PlayerData.Instance.SeatList;
+        int seatCount = PositionData.Instance.GetSeatCount(PlayerData.Instance.PlayerLevel);
         while (seatList.Count < seatCount)
         {
             seatList.Add(0);
@@ -184,8 +184,8 @@ public class SeatPanel : BasePage
     void RefreshSeats()
     {
         GrowSeats();
-        List<int> seatList = SingletonBase<PlayerData>.Instance.SeatList;
-        List<Vector2> positionList = PositionData.Instance.GetPositionList(SingletonBase<PlayerData>.Instance.PlayerLevel);
+        List<int> seatList = PlayerData.Instance.SeatList;
+        List<Vector2> positionList = PositionData.Instance.GetPositionList(PlayerData.Instance.PlayerLevel);
         for (int i = 0; i < seatList.Count; i++)
         {
             if (i == seatImageList.Count)

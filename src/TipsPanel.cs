@@ -53,7 +53,7 @@ public class TipsPanel : BasePanel
         List<string> textList = new List<string>();
         foreach (int id in hintIdList)
         {
-            textList.Add(SingletonBase<LanguageData>.Instance.GetText("Hint" + id));
+            textList.Add(LanguageData.Instance.GetText("Hint" + id));
         }
         hintIdList.Clear();
         ShowTips(string.Join("\n", textList));

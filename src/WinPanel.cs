@@ -56,20 +56,20 @@ public class WinPanel : BasePanel
         // This is read before the increment below, so winLevel holds the level just cleared.
         winLevel = PlayerData.Instance.GameLevel;
         jewelCountTxt.text = "x" + rewardCount;
-        coinCountTxt.text = GamePanel.Instance.progress.coinCount + "x" + Util.Format((SingletonBase<CarHelper>.Instance.GetCarEarnSpeed())) + "/秒";
+        coinCountTxt.text = GamePanel.Instance.progress.coinCount + "x" + Util.Format((CarHelper.Instance.GetCarEarnSpeed())) + "/秒";
        
         switch (CharactersManager.GetPlayerPosition())
         {
             case 1:
                 // The reward is (coinCount / 2) * earn speed * multiplier. With 10 coins and speed
                 // 3, first place gets 30, second gets 22.5 and the rest get 15.
-                rewardCoinCount = (GamePanel.Instance.progress.coinCount / 2) * SingletonBase<CarHelper>.Instance.GetCarEarnSpeed() * 2;
+                rewardCoinCount = (GamePanel.Instance.progress.coinCount / 2) * CarHelper.Instance.GetCarEarnSpeed() * 2;
                 break;
             case 2:
-                rewardCoinCount = (GamePanel.Instance.progress.coinCount / 2) * SingletonBase<CarHelper>.Instance.GetCarEarnSpeed() * 1.5m;
+                rewardCoinCount = (GamePanel.Instance.progress.coinCount / 2) * CarHelper.Instance.GetCarEarnSpeed() * 1.5m;
                 break;
             default:
-                rewardCoinCount = (GamePanel.Instance.progress.coinCount / 2) * SingletonBase<CarHelper>.Instance.GetCarEarnSpeed();
+                rewardCoinCount = (GamePanel.Instance.progress.coinCount / 2) * CarHelper.Instance.GetCarEarnSpeed();
                 break;
         }
         int gameLevel = PlayerData.Instance.GameLevel + 1;
