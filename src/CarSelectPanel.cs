@@ -231,9 +231,8 @@ public class CarSelectPanel : BasePanel {
         // 以 滚动容器为中心 设置首尾部分空余的的偏移
         RectTransform transform = charactorItemContainer.GetComponent<RectTransform> ();
         Vector2 sizeDelta = transform.sizeDelta;
-        // Padding uses the fixed 2*360 instead of 2*itemLen, so the character strip gets 720 extra
-        // width while its items step by 320.
-        transform.sizeDelta = new Vector2((charactorCount-1)*charactorLen+2*360,sizeDelta.y);
+        // Padded with 2*initX like the car strip, while its items step by 320.
+        transform.sizeDelta = new Vector2((charactorCount-1)*charactorLen+2*initX,sizeDelta.y);
     }
     
     /// <summary>

@@ -253,7 +253,7 @@ public class Progress : Node
     protected virtual void UpdateDistance()
     {
         // The player's Z position, floored: 123.9 shows as 123.
-        distance = (int) Mathf.FloorToInt(PlayerManager.player.GetPositionZ());
+        distance = Mathf.FloorToInt(PlayerManager.player.GetPositionZ());
         moveDistanceText.SetText(distance.ToString());
         // The remaining-distance panel appears past 80% of the best. With a best of 500 it shows
         // from 401 on and reads 500 minus distance. With a best of 0, any positive distance goes
@@ -311,7 +311,7 @@ public class Progress : Node
         coinText.SetText("x" + coinCount.ToString());
     }
 
-    public int GetFileCount()
+    public int GetFlipCount()
     {
         return flipCount;
     }

@@ -34,7 +34,7 @@ public class RankItem : MonoBehaviour
 
         nameTxt.text = name.Length > 5 ? name.Substring(0, 5) + "..." : name;
 
-        bool isMe = rank == Telretor.Application.Managers.CharactersManager.GetPlayerPosition();
+        bool isMe = rank == CharactersManager.GetPlayerPosition();
         if (isMe)
         {
             killText.text = Progress.killCount.ToString();

@@ -56,7 +56,7 @@ public class WinPanel : BasePanel
         // This is read before the increment below, so winLevel holds the level just cleared.
         winLevel = PlayerData.Instance.GameLevel;
         jewelCountTxt.text = "x" + rewardCount;
-        coinCountTxt.text = GamePanel.Instance.progress.coinCount + "x" + Util.Format((CarHelper.Instance.GetCarEarnSpeed())) + "/秒";
+        coinCountTxt.text = GamePanel.Instance.progress.coinCount + "x" + Util.Format(CarHelper.Instance.GetCarEarnSpeed()) + "/秒";
        
         switch (CharactersManager.GetPlayerPosition())
         {
@@ -105,7 +105,7 @@ public class WinPanel : BasePanel
 
     void setRank()
     {
-        rankIndex = Telretor.Application.Managers.CharactersManager.GetPlayerPosition();
+        rankIndex = CharactersManager.GetPlayerPosition();
         // The container needs at least nine children, each with a RankItem.
         for (int i = 0; i < 9; i++)
         {
@@ -118,7 +118,7 @@ public class WinPanel : BasePanel
             }
             else
             {
-                name = Telretor.Application.Managers.CharactersManager.characters[i].aiName;
+                name = CharactersManager.characters[i].aiName;
             }
 
             rankItemContainer.GetChild(i).GetComponent<RankItem>().SetData(i + 1, name);
@@ -128,7 +128,7 @@ public class WinPanel : BasePanel
 
     void rankAnimation()
     {
-        int idx = Telretor.Application.Managers.CharactersManager.GetPlayerPosition();
+        int idx = CharactersManager.GetPlayerPosition();
         // Rows move 0.2 seconds apart for the first three places and 0.3 seconds otherwise.
         float disTime = idx < 4 ? 0.2f : 0.3f;
         for (int i = 0; i < 9; i++)
@@ -217,7 +217,7 @@ public class WinPanel : BasePanel
 
         Sequence seq = DOTween.Sequence();
         seq.PrependInterval(1f);
-        seq.AppendCallback((() => { SceneManager.LoadScene("MainScene"); }));
+        seq.AppendCallback(() => { SceneManager.LoadScene("MainScene"); });
 
         AudioManager.Instance.PlaySound(SoundName.GetAward);
     }

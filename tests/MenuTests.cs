@@ -32,7 +32,6 @@ public class MenuTests
         EngineLoop.Frame();
     }
 
-    // Job 1
     [Fact]
     public void StartLoadsPanelsOneAFrameHiddenOnTheirLayers()
     {
@@ -55,7 +54,7 @@ public class MenuTests
         Assert.False(stale);
     }
 
-    // Job 2: a pop-up leaves the menu up, a normal panel hides it; closing uncovers it and the info bar.
+    // A pop-up leaves the menu up, a normal panel hides it; closing uncovers it and the info bar.
     [Theory]
     [InlineData("ShopOnClick", PanelType.ShopPanel)]
     [InlineData("ShowCarOnClick", PanelType.CarSelectPanel)]
@@ -87,7 +86,6 @@ public class MenuTests
         Assert.True(Shown(PanelType.MainPanel));
     }
 
-    // Job 3
     [Fact]
     public void AwayShowsOfflineRewardThenSignIn()
     {
@@ -131,7 +129,6 @@ public class MenuTests
         Assert.False(Shown(PanelType.SignInPanel));
     }
 
-    // Job 4
     [Fact]
     public void EscapeQuitsAndSaves()
     {
@@ -149,7 +146,6 @@ public class MenuTests
         Assert.Equal(4321m, save.GetProperty("Coin").GetDecimal());
     }
 
-    // Job 5
     [Fact]
     public void ReadoutsFollowPlayerData()
     {
@@ -170,7 +166,7 @@ public class MenuTests
         Assert.Equal(5 / 30f, m.levelImage.fillAmount);
     }
 
-    // Job 6: a merge's exp reaching the need.
+    // A merge's exp reaching the need.
     [Fact]
     public void MergeExpLevelsUp()
     {
@@ -194,7 +190,6 @@ public class MenuTests
         Assert.True(Shown(PanelType.LevelUpgradePanel));
     }
 
-    // Job 7
     [Fact]
     public void QuickBuyPutsBestCarOnAFreeSeat()
     {
@@ -241,7 +236,6 @@ public class MenuTests
         Assert.Equal("2", Main.carImage.sprite.name);
     }
 
-    // Job 8
     [Fact]
     public void LevelRaceAsksNameFirst()
     {
@@ -272,7 +266,6 @@ public class MenuTests
         Assert.Equal("GameScene", Scene);
     }
 
-    // Job 9
     [Fact]
     public void EndlessRaceSpendsTheTicket()
     {
@@ -323,7 +316,6 @@ public class MenuTests
         Assert.InRange(P.TicketTS, tickets == 1 ? 0 : 295, tickets == 1 ? 0 : 300);
     }
 
-    // Job 10
     [Fact]
     public void SpinnerCountsDownTakingOffTimeAway()
     {
@@ -341,7 +333,7 @@ public class MenuTests
         Assert.Equal("Add time", Main.rotateTimeText.text);
     }
 
-    // Job 11: the box toggles every 50 s from the menu's start (at 0.8 s).
+    // The box toggles every 50 s from the menu's start (at 0.8 s).
     [Fact]
     public void FlyBoxShowsFiftyOfEveryHundredSeconds()
     {
@@ -358,7 +350,7 @@ public class MenuTests
         Assert.True(Shown(PanelType.FlyBoxPanel));
     }
 
-    // Job 12: a 30 s race, which the race scene runs and GameTS measures.
+    // A 30 s race, which the race scene runs and GameTS measures.
     [Fact]
     public void RaceTimeCountsAgainstCooldownsOnce()
     {
@@ -375,7 +367,6 @@ public class MenuTests
         Assert.InRange(P.TicketTS, ticket - 35, ticket - 30);
     }
 
-    // Job 13
     static FlyBoxPanel OpenFlyBox(string reward)
     {
         var fly = TestGame.Panel<FlyBoxPanel>(PanelType.FlyBoxPanel);
@@ -431,7 +422,6 @@ public class MenuTests
         Assert.Equal((19, 4f), (P.Jewel, P.TurnEarnCoinPercent));
     }
 
-    // Job 14
     [Fact]
     public void EarnBoostBoughtWithGemsDoublesEarning()
     {
@@ -473,7 +463,7 @@ public class MenuTests
         Assert.Equal((9, 150f), (P.Jewel, P.EarnCoinSpeedTime));
     }
 
-    // Job 15: car 2 earns 3 a second, so an hour is 10800 coins.
+    // Car 2 earns 3 a second, so an hour is 10800 coins.
     [Fact]
     public void ExchangeRowsSellHoursOfEarningForGems()
     {
@@ -496,7 +486,6 @@ public class MenuTests
         Assert.Equal(45, P.Jewel);
     }
 
-    // Job 16
     [Fact]
     public void CarStripSnapsAndSelects()
     {
@@ -518,7 +507,6 @@ public class MenuTests
         Assert.False(c.selectCarBtnGO.activeSelf);
     }
 
-    // Job 17
     static void ShowCharactor(int id)
     {
         Select.charactorItemContainer.position = new Vector3(-(360 + 320 * (id - 1)), 0, 0);
@@ -591,7 +579,6 @@ public class MenuTests
         Assert.False(Shown(PanelType.GuidePanel));
     }
 
-    // Job 18
     [Fact]
     public void NewCarShowsUpgradePanelAndAdGivesGems()
     {
@@ -633,7 +620,7 @@ public class MenuTests
         Assert.Equal("GameScene", Scene);
     }
 
-    // Job 19: best car 3 makes car 1 the quick buy, one below it.
+    // Best car 3 makes car 1 the quick buy, one below it.
     [Fact]
     public void QuickBuyBelowBestOffersFreeLevelUp()
     {
@@ -668,7 +655,7 @@ public class MenuTests
         Assert.True(Shown(PanelType.FreeCarLevelUpPanel));
     }
 
-    // Job 20: area 2 needs 5 races, area 3 10; 2 of area 2's races are done.
+    // Area 2 needs 5 races, area 3 10; 2 of area 2's races are done.
     [Fact]
     public void AreaCardBrowsesRoundWithMaskAndProgress()
     {
